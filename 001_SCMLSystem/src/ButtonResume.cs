@@ -1,0 +1,56 @@
+using UnityEngine;
+using System.Collections;
+
+/// <summary>
+/// Resumes the game from the pause menu after the click effect.
+/// </summary>
+public class ButtonResume : MonoBehaviour
+{
+	private Vector3 _originalscale;
+	
+	private void Awake()
+	{
+		_originalscale = transform.localScale;
+	}
+	
+	private void OnEnable()
+	{
+		if (_originalscale != Vector3.zero)
+		{
+			transform.localScale = _originalscale;
+		}
+	}
+	
+	private void OnMouseUpAsButton()
+	{
+		StartCoroutine("click");
+	}
+	
+	private IEnumerator click()
+	{
+		if (GameManager.UICamera.UIFrame.PauseMenu.ShowFlag)
+		{
+			GameManager.UICamera.UIFrame.PauseMenu.Mode = PauseMenuMode.None;
+			// resume() is called after the short real-time delay; timeScale stays at 0.001 until
+			// then.
+			Time.timeScale = 0.001f;
+			
+			yield return new WaitForEndOfFrame();
+			GameManager.UICamera.playClickSFX();
+			Instantiate(GameManager.UICamera.UIFrame.ButtonFX, transform.position, Quaternion.identity);
+			yield return new WaitForSeconds(.3f * Time.timeScale);
+			GameManager.UICamera.UIFrame.PauseMenu.resume();
+			transform.localScale = _originalscale;
+		}
+	}
+	
+	private void OnMouseDown()
+	{
+		transform.localScale *= 0.9f;
+	}
+	
+	private void OnMouseUp()
+	{
+		transform.localScale = _originalscale;
+	}
+}
