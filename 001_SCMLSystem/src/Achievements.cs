@@ -35,7 +35,7 @@ public class Achievement
 	/// </summary>
 	public void updateStatus ()
 	{
-		if ((int)_status < (int)AchievementStatus.Claimed )
+		if ((int)_status < (int)AchievementStatus.Completed )
 		{
 			if (Requirement.check())
 			{

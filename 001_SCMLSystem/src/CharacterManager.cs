@@ -1308,7 +1308,7 @@ public class CharacterManager : MonoBehaviour
 	/// </summary>
 	private void addPowerupChallenge(DailyChallengeType challengeType)
 	{
-		if(PlayerData.DailyChallenge.Status == DailyChallengeStatus.New &&
+		if(PlayerData.DailyChallenge.Status == DailyChallengeStatus.Uncompleted &&
 			PlayerData.DailyChallenge.ChallengeType == challengeType)
 		{
 			PlayerData.DailyChallenge.addValue(1);

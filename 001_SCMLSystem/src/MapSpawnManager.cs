@@ -773,7 +773,7 @@ public class MapSpawnManager : MonoBehaviour
 	//CHECKING DAILY CHALLENGE WHICH WILL BE INCREMENTED DEPEND ON THE PLAYER PERFORMANCE
 	private void checkChallenges()
 	{
-		if(PlayerData.DailyChallenge.Status==DailyChallengeStatus.Ongoing)
+		if(PlayerData.DailyChallenge.Status==DailyChallengeStatus.Uncompleted)
 		{
 			checkDiffCharaChallenge();
 			checkDiffMuncherChallenge();
@@ -830,7 +830,7 @@ public class MapSpawnManager : MonoBehaviour
 	}
 	private void checkRunChallenge()
 	{
-		if(PlayerData.DailyChallenge.ChallengeType == DailyChallengeType.RunDistance ){
+		if(PlayerData.DailyChallenge.ChallengeType == DailyChallengeType.Run ){
 			// Each normal start counts one run toward this challenge.
 			PlayerData.DailyChallenge.addValue(1);
 		}

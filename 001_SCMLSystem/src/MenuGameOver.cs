@@ -286,11 +286,11 @@ public class MenuGameOver : MonoBehaviour
 		
 		SFXCount.Stop();
 		
-		// Only the first BoostCoinCount skill of the selected character counts; its Modifier is a
+		// Only the first BiogelBooster skill of the selected character counts; its Modifier is a
 		// percentage of this run's coins.
 		foreach (Skill s in PlayerData.CharacterDatas[StatePlayer.SelectedCharacter].Skills)
 		{
-			if (s.SkillType == SkillType.BoostCoinCount)
+			if (s.SkillType == SkillType.BiogelBooster)
 			{
 				// E.g. Modifier 20 on 300 coins gives a bonus of 60, truncated toward zero.
 				bonus = (int) (s.Modifier * StatePlayer.Coin / 100f);
@@ -335,7 +335,7 @@ public class MenuGameOver : MonoBehaviour
 
 		foreach (Skill s in PlayerData.CharacterDatas[StatePlayer.SelectedCharacter].Skills)
 		{
-			if (s.SkillType == SkillType.BoostCoinCount)
+			if (s.SkillType == SkillType.BiogelBooster)
 			{
 				// Same bonus rule as coincount, so skipping yields the same coin total as
 				// watching.
@@ -536,9 +536,9 @@ public class MenuGameOver : MonoBehaviour
 		// to 6, 17 to 19 and 22 below.
 		for (int a = 37; a <= 38; a++)
 		{
-			// Only achievements below Unlocked are updated; a popup shows only for those that
+			// Only achievements below New are updated; a popup shows only for those that
 			// become New with ShowFlag not set.
-			if (PlayerData.Achievements[a].Requirement.check() && PlayerData.Achievements[a].Status < AchievementStatus.Unlocked)
+			if (PlayerData.Achievements[a].Requirement.check() && PlayerData.Achievements[a].Status < AchievementStatus.New)
 			{
 				PlayerData.Achievements[a].updateStatus();
 				
@@ -555,7 +555,7 @@ public class MenuGameOver : MonoBehaviour
 	/// </summary>
 	private void checkGreenHoleCountAchievement()
 	{
-		if (PlayerData.Achievements[39].Requirement.check() && PlayerData.Achievements[39].Status < AchievementStatus.Unlocked)
+		if (PlayerData.Achievements[39].Requirement.check() && PlayerData.Achievements[39].Status < AchievementStatus.New)
 		{
 			PlayerData.Achievements[39].updateStatus();
 			
@@ -573,7 +573,7 @@ public class MenuGameOver : MonoBehaviour
 	{
 		for (int a = 0; a <= 2; a++)
 		{
-			if (PlayerData.Achievements[a].Requirement.check() && PlayerData.Achievements[a].Status < AchievementStatus.Unlocked)
+			if (PlayerData.Achievements[a].Requirement.check() && PlayerData.Achievements[a].Status < AchievementStatus.New)
 			{
 				PlayerData.Achievements[a].updateStatus();
 				
@@ -592,7 +592,7 @@ public class MenuGameOver : MonoBehaviour
 	{
 		for (int a = 3; a <= 6; a++)
 		{
-			if (PlayerData.Achievements[a].Requirement.check() && PlayerData.Achievements[a].Status < AchievementStatus.Unlocked)
+			if (PlayerData.Achievements[a].Requirement.check() && PlayerData.Achievements[a].Status < AchievementStatus.New)
 			{
 				PlayerData.Achievements[a].updateStatus();
 				
@@ -611,7 +611,7 @@ public class MenuGameOver : MonoBehaviour
 	{
 		for (int a = 17; a <= 19; a++)
 		{
-			if (PlayerData.Achievements[a].Requirement.check() && PlayerData.Achievements[a].Status < AchievementStatus.Unlocked)
+			if (PlayerData.Achievements[a].Requirement.check() && PlayerData.Achievements[a].Status < AchievementStatus.New)
 			{
 				PlayerData.Achievements[a].updateStatus();
 				
@@ -628,7 +628,7 @@ public class MenuGameOver : MonoBehaviour
 	/// </summary>
 	protected void checkTotalCoinAchievement()
 	{
-		if (PlayerData.Achievements[22].Requirement.check() && PlayerData.Achievements[22].Status < AchievementStatus.Unlocked)
+		if (PlayerData.Achievements[22].Requirement.check() && PlayerData.Achievements[22].Status < AchievementStatus.New)
 		{
 			PlayerData.Achievements[22].updateStatus();
 			
@@ -645,7 +645,7 @@ public class MenuGameOver : MonoBehaviour
 	private void checkChallenges()
 	{
 		// Only a running daily challenge advances; each check adds only when the type matches.
-		if (PlayerData.DailyChallenge.Status == DailyChallengeStatus.Running)
+		if (PlayerData.DailyChallenge.Status == DailyChallengeStatus.Uncompleted)
 		{
 			checkDistanceChallenge();
 			checkBiogelCollectChallenge();

@@ -118,9 +118,9 @@ public class MenuTutorial : MonoBehaviour
 	{
 		if (StatePlayer.HandHeld)
 		{
-			// Comparisons on RunnerState depend on its declared order.
+			// Comparisons on CharaState depend on its declared order.
 			if (Command == TutorialCommand.Jump && !_touchflag &&
-				_runner.State > RunnerState.Dash && Input.touchCount > 0)
+				_runner.State > CharaState.Jump && Input.touchCount > 0)
 			{
 				if (Input.GetTouch(0).phase == TouchPhase.Moved)
 				{
@@ -141,7 +141,7 @@ public class MenuTutorial : MonoBehaviour
 			}
 			
 			if (Command == TutorialCommand.Dash && !_touchflag &&
-				_runner.State > RunnerState.Glide && Input.touchCount > 0)
+				_runner.State > CharaState.Roll && Input.touchCount > 0)
 			{
 				if (Input.GetTouch(0).phase == TouchPhase.Ended)
 				{
@@ -164,7 +164,7 @@ public class MenuTutorial : MonoBehaviour
 			
 			if (Command == TutorialCommand.AirDash && !_touchflag && Input.touchCount > 0)
 			{
-				if (Input.GetTouch(0).phase == TouchPhase.Moved && _runner.State > RunnerState.Jump)
+				if (Input.GetTouch(0).phase == TouchPhase.Moved && _runner.State > CharaState.Fall)
 				{
 					Vector2 delta = Input.GetTouch(0).deltaPosition;
 					if (delta.x > 10)
@@ -180,7 +180,7 @@ public class MenuTutorial : MonoBehaviour
 			}
 			
 			if (Command == TutorialCommand.Roll && !_touchflag &&
-				_runner.State > RunnerState.Dash && Input.touchCount > 0)
+				_runner.State > CharaState.Roll && Input.touchCount > 0)
 			{
 				if (Input.GetTouch(0).phase == TouchPhase.Moved)
 				{
@@ -205,7 +205,7 @@ public class MenuTutorial : MonoBehaviour
 		else
 		{
 			if (Command == TutorialCommand.Jump && Input.GetKeyDown(KeyCode.W) &&
-				_runner.State > RunnerState.Dash)
+				_runner.State > CharaState.Jump)
 			{
 				Command = TutorialCommand.None;
 				Time.timeScale = 1f;
@@ -214,7 +214,7 @@ public class MenuTutorial : MonoBehaviour
 			}
 			
 			if (Command == TutorialCommand.Dash && Input.GetKeyDown(KeyCode.D) &&
-				_runner.State > RunnerState.Glide)
+				_runner.State > CharaState.Roll)
 			{
 				Command = TutorialCommand.None;
 				Time.timeScale = 1f;
@@ -224,7 +224,7 @@ public class MenuTutorial : MonoBehaviour
 			}
 			
 			if (Command == TutorialCommand.AirDash && Input.GetKeyDown(KeyCode.D) &&
-				_runner.State > RunnerState.Jump)
+				_runner.State > CharaState.Fall)
 			{
 				Command = TutorialCommand.None;
 				Time.timeScale = 1f;

@@ -1211,8 +1211,8 @@ public class RunnerController : MonoBehaviour
 
     void addJumpChallenge()
     {
-        // Counts only while today's challenge is New and of the matching type.
-        if (PlayerData.DailyChallenge.Status == DailyChallengeStatus.New && 
+        // Counts only while today's challenge is Uncompleted and of the matching type.
+        if (PlayerData.DailyChallenge.Status == DailyChallengeStatus.Uncompleted && 
               PlayerData.DailyChallenge.ChallengeType == DailyChallengeType.Jump)
         {
             PlayerData.DailyChallenge.addValue(1);
@@ -1221,7 +1221,7 @@ public class RunnerController : MonoBehaviour
 
     void addAirDashChallenge()
     {
-        if (PlayerData.DailyChallenge.Status == DailyChallengeStatus.New && 
+        if (PlayerData.DailyChallenge.Status == DailyChallengeStatus.Uncompleted && 
               PlayerData.DailyChallenge.ChallengeType == DailyChallengeType.Airdash)
         {
             PlayerData.DailyChallenge.addValue(1);
@@ -1230,7 +1230,7 @@ public class RunnerController : MonoBehaviour
 
     void addRollChallenge()
     {
-        if (PlayerData.DailyChallenge.Status == DailyChallengeStatus.New && 
+        if (PlayerData.DailyChallenge.Status == DailyChallengeStatus.Uncompleted && 
               PlayerData.DailyChallenge.ChallengeType == DailyChallengeType.Roll)
         {
             PlayerData.DailyChallenge.addValue(1);

@@ -30,9 +30,9 @@ public class UICamera : MonoBehaviour
 	public void showMapAchievements ()
 	{
 		for (int i=34; i<=36; i++) {
-			// Status is advanced only while it is still below HasBeenSeen and the requirement
+			// Status is advanced only while it is still below New and the requirement
 			// holds.
-			if (PlayerData.Achievements [i].Requirement.check () && PlayerData.Achievements [i].Status < AchievementStatus.HasBeenSeen) {
+			if (PlayerData.Achievements [i].Requirement.check () && PlayerData.Achievements [i].Status < AchievementStatus.New) {
 				PlayerData.Achievements [i].updateStatus ();
 			}
 			// A notification shows for new achievements whose ShowFlag is unset.
@@ -42,7 +42,7 @@ public class UICamera : MonoBehaviour
 		}
 
 		for (int i=43; i<=44; i++) {
-			if (PlayerData.Achievements [i].Requirement.check () && PlayerData.Achievements [i].Status < AchievementStatus.HasBeenSeen) {
+			if (PlayerData.Achievements [i].Requirement.check () && PlayerData.Achievements [i].Status < AchievementStatus.New) {
 				PlayerData.Achievements [i].updateStatus ();
 			}
 			if (PlayerData.Achievements [i].Status == AchievementStatus.New && !PlayerData.Achievements[i].ShowFlag) {
