@@ -1,0 +1,12 @@
+namespace LanreRa
+{
+    /// <summary>
+    /// Kind of a store product (ProductData.ProductType).
+    /// </summary>
+    public enum ProdType
+    {
+        Consumable,
+        NonConsumable,
+        Subscription
+    }
+}
