@@ -36,7 +36,6 @@ public static partial class Prefabs
 			return block.gameObject;
 		});
 		// one finish block a level, its green hole unlocking the level after it
-		EngineHost.RegisterPrefab("Block/Finish", () => blockFinish(0));
 		for (int i = 0; i < PlayerData.LevelDatas.Count; i++)
 		{
 			int level = i;

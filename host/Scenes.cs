@@ -14,7 +14,10 @@ public static class Scenes
 		EngineHost.RegisterScene("Main Menu", buildMainMenu);
 		EngineHost.RegisterScene("level Transition", buildTransition);
 		foreach (LevelData level in PlayerData.LevelDatas)
-			EngineHost.RegisterScene(level.LevelName, buildLevel);
+		{
+			int id = level.ID;
+			EngineHost.RegisterScene(level.LevelName, () => buildLevel(id));
+		}
 	}
 
 	#region MAIN MENU :
@@ -92,7 +95,7 @@ public static class Scenes
 	/// <summary>
 	/// The level scene; the tutorial objects only while PlayerData.TutorialFlag is set at load time.
 	/// </summary>
-	private static void buildLevel()
+	private static void buildLevel(int level)
 	{
 		bool tutorial = PlayerData.TutorialFlag;
 
@@ -156,7 +159,7 @@ public static class Scenes
 		map.BeamTemplate = EngineHost.Prefab("Beam").transform;
 		map.PortalTemplate = EngineHost.Prefab("SpawnPortal").transform;
 		map.BlockStart = EngineHost.Prefab<MapBlockManager>("Block/Start");
-		map.BlockFinish = EngineHost.Prefab<MapBlockManager>("Block/Finish");
+		map.BlockFinish = EngineHost.Prefab<MapBlockManager>("Block/Finish/" + level);
 		map.BlockWarp = EngineHost.Prefab<MapBlockManager>("Block/Warp");
 		map.BlockTemplate = new List<MapBlockManager>();
 		foreach (string path in Prefabs.RandomBlocks)

@@ -30,6 +30,8 @@ public static class Startup
 
 		XMLManager.readData();
 		XMLManager.backupData();
+		// What the menu's Play does before a run: the selected character's skills apply from the first run.
+		StatePlayer.restart();
 
 		Scenes.Register();
 		Prefabs.Register();

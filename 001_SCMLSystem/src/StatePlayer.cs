@@ -149,7 +149,9 @@ public static class StatePlayer
 	}
 
 	/// <summary>
-	/// Clears the run for a new one; the revives come back from the selected character's skills.
+	/// Clears the run for a new one; the revives come back from the selected character's skills. The
+	/// runner stays disabled until the next one's CharacterManager enables it, so a paused runner no
+	/// longer counts distance into the cleared run.
 	/// </summary>
 	public static void restart()
 	{
@@ -159,6 +161,7 @@ public static class StatePlayer
 		MachineCount = 0;
 		GreenHoleCount = 0;
 		revive();
+		Enable = false;
 		setBoostValues();
 	}
 

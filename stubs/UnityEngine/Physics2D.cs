@@ -10,6 +10,8 @@ namespace UnityEngine
 		/// <summary>Shapes closer than this touch: a body resting on the ground stays in contact.</summary>
 		private const float Skin = 0.01f;
 		private const float Gravity = -9.81f;
+		/// <summary>Unity's default friction: a body resting on a surface loses this share of g in sideways speed.</summary>
+		private const float Friction = 0.4f;
 
 		/// <summary>A collider with its attached body (on its object or a parent), or null.</summary>
 		private struct Shape
@@ -70,7 +72,7 @@ namespace UnityEngine
 							if (area > most) { most = area; deepest = other.collider; }
 						}
 						if (deepest == null) break;
-						pushOut(rb, own.collider, deepest);
+						pushOut(rb, own.collider, deepest, Friction * -Gravity * rb.gravityScale * dt);
 					}
 				}
 				foreach (Shape own in shapes)
@@ -79,6 +81,14 @@ namespace UnityEngine
 							if (solid(other) && penetration(own.collider, other.collider) > -Skin)
 								touching[key(own.collider, other.collider)] = new Pair { a = own, b = other };
 			}
+			// two dynamic bodies: each is moved half way out of the other
+			foreach (Shape a in shapes)
+				foreach (Shape b in shapes)
+					if (dynamicPair(a, b) && a.collider.GetInstanceID() < b.collider.GetInstanceID() && penetration(a.collider, b.collider) > -Skin)
+					{
+						separate(a, b);
+						touching[key(a.collider, b.collider)] = new Pair { a = a, b = b };
+					}
 			foreach (KeyValuePair<long, Pair> pair in touching)
 			{
 				string message = _collisions.ContainsKey(pair.Key) ? "OnCollisionStay2D" : "OnCollisionEnter2D";
@@ -112,6 +122,24 @@ namespace UnityEngine
 		/// <summary>A non-trigger collider without a dynamic body: bodies are pushed out of it.</summary>
 		private static bool solid(Shape s) { return !s.collider.isTrigger && (s.body == null || s.body.isKinematic); }
 
+		private static bool dynamicPair(Shape a, Shape b)
+		{
+			return a.body != null && b.body != null && a.body != b.body && !a.body.isKinematic && !b.body.isKinematic
+				&& !a.collider.isTrigger && !b.collider.isTrigger;
+		}
+
+		/// <summary>Moves two overlapping dynamic bodies apart along the axis of least penetration, half each.</summary>
+		private static void separate(Shape a, Shape b)
+		{
+			float px, py;
+			Vector2 d;
+			overlap(a.collider, b.collider, out px, out py, out d);
+			if (px <= 0f || py <= 0f) return;
+			Vector2 move = px < py ? new Vector2((d.x > 0f ? -px : px) / 2f, 0f) : new Vector2(0f, (d.y > 0f ? -py : py) / 2f);
+			a.body.position = a.body.position + move;
+			b.body.position = b.body.position - move;
+		}
+
 		private static bool live(Collider2D c) { return c && c.enabled && c.gameObject.activeInHierarchy; }
 
 		/// <summary>How far the two boxes overlap along x and y (negative when apart); d goes from a's centre to b's.</summary>
@@ -144,8 +172,8 @@ namespace UnityEngine
 		}
 
 		/// <summary>Moves the body so that own no longer overlaps solid, along the axis of least penetration,
-		/// and zeroes the velocity into the contact.</summary>
-		private static void pushOut(Rigidbody2D rb, Collider2D own, Collider2D solid)
+		/// and zeroes the velocity into the contact; resting on top, the sideways speed drops by friction.</summary>
+		private static void pushOut(Rigidbody2D rb, Collider2D own, Collider2D solid, float friction)
 		{
 			float px, py;
 			Vector2 d, v = rb.velocity;
@@ -161,6 +189,7 @@ namespace UnityEngine
 				float side = d.y > 0f ? -1f : 1f;
 				rb.position = rb.position + new Vector2(0f, side * py);
 				if (v.y * side < 0f) v.y = 0f;
+				if (side > 0f) v.x = Math.Sign(v.x) * Math.Max(0f, Math.Abs(v.x) - friction);
 			}
 			rb.velocity = v;
 		}
