@@ -121,6 +121,10 @@ public static class Scenes
 		game.MapCam = Build.Child<MapCamera>(camobject, "MapCamera");
 		game.MapCam.BackgroundCamera = camera(Build.Obj("BackgroundCamera", game.MapCam.gameObject), 0f, false);
 		game.MapCam.ForegroundCamera = camera(Build.Obj("ForegroundCamera", game.MapCam.gameObject), 0f, false);
+		// They draw the painted decor only (none here): the map and its hazards are the game camera's, so a
+		// hazard counts as seen, and its danger warning hides, only once it enters the game view.
+		game.MapCam.BackgroundCamera.cullingMask = 0;
+		game.MapCam.ForegroundCamera.cullingMask = 0;
 
 		GameObject uiobject = Build.Obj("UICamera", camobject);
 		Camera uicam = camera(uiobject, 5f, false);

@@ -180,9 +180,9 @@ public class MenuGameOver : MonoBehaviour
 		
 		while(PlayerData.CurrentDistance < _totaldistance)
 		{
-			// Clamped at the next cap as well, so each level threshold is hit exactly and the
-			// level-up below fires once per level.
-			PlayerData.CurrentDistance = Mathf.Min(PlayerData.CurrentDistance + inc, _nextdistance, _totaldistance);
+			// Clamped at the next cap as well (below the level cap), so each level threshold is hit
+			// exactly and the level-up below fires once per level.
+			PlayerData.CurrentDistance = Mathf.Min(PlayerData.CurrentDistance + inc, PlayerData.CurrentLevel < PlayerData.LevelCap ? _nextdistance : _totaldistance, _totaldistance);
 			
 			dtext = Mathf.Min(dtext + inc, StatePlayer.Distance);
 			
