@@ -7,12 +7,11 @@ namespace UnityEngine
 	{
 		public float speed = 1f;
 		private Dictionary<int, string> _states = new Dictionary<int, string>();
-		private string _lasttrigger;
 
 		public void Play(string stateName) { Play(stateName, 0); }
 		public void Play(string stateName, int layer) { _states[layer] = stateName; }
 
-		public void SetTrigger(string name) { _lasttrigger = name; }
+		public void SetTrigger(string name) { }
 
 		/// <summary>The state last played on that layer, or null (stand-in, for the host and tests).</summary>
 		public string GetState(int layer)
@@ -20,8 +19,5 @@ namespace UnityEngine
 			string state;
 			return _states.TryGetValue(layer, out state) ? state : null;
 		}
-
-		/// <summary>The last trigger set (stand-in, for the host and tests).</summary>
-		public string lastTrigger { get { return _lasttrigger; } }
 	}
 }

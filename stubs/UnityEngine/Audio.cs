@@ -17,17 +17,14 @@ namespace UnityEngine
 		public float pitch = 1f;
 		private bool _playing;
 		private int _playcount;
-		private AudioClip _lastoneshot;
 
 		public bool isPlaying { get { return _playing; } }
 		/// <summary>How many times Play or PlayOneShot was called (stand-in, for the host and tests).</summary>
 		public int playCount { get { return _playcount; } }
-		/// <summary>The clip of the last PlayOneShot (stand-in, for the host and tests).</summary>
-		public AudioClip lastOneShot { get { return _lastoneshot; } }
 
 		public void Play() { _playing = true; _playcount++; }
 		public void Pause() { _playing = false; }
 		public void Stop() { _playing = false; }
-		public void PlayOneShot(AudioClip clip) { _lastoneshot = clip; _playcount++; }
+		public void PlayOneShot(AudioClip clip) { _playcount++; }
 	}
 }

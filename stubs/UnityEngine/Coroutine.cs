@@ -16,10 +16,7 @@ namespace UnityEngine
 
 	public sealed class WaitForFixedUpdate : YieldInstruction { }
 
-	public class AsyncOperation : YieldInstruction
-	{
-		public bool isDone { get { return true; } }
-	}
+	public class AsyncOperation : YieldInstruction { }
 
 	/// <summary>A running coroutine: its routine, its owner and what it waits on.</summary>
 	public sealed class Coroutine : YieldInstruction
