@@ -176,7 +176,7 @@ public static partial class Prefabs
 		DroneBehaviour drone = go.AddComponent<DroneBehaviour>();
 		drone.DroneRenderer = look(Build.Obj("Renderer", go), "drone").transform;
 		Build.Box(Build.Child<DroneTrigger>(go, "DroneTrigger", -10f, -2f).gameObject, 1f, 10f, true);
-		Build.Box(Build.Child<DroneLaser>(go, "Laser", 0f, -1.5f).gameObject, 0.3f, 3f, true);
+		Build.Box(Build.Child<DroneLaser>(go, "Laser", 0f, -3.5f).gameObject, 8f, 7f, true);
 	}
 
 	/// <summary>A shark whose fin sticks out of the ground at x; the head waits below for its pop-out clip.</summary>

@@ -13,7 +13,7 @@ public class RunJobTests : System.IDisposable
 	}
 
 	// map blocks for Harness.StartRun (Prefabs.RandomBlocks)
-	const int Easy1 = 0, Medium1 = 2, Medium2 = 3, Hard1 = 4;
+	const int Easy1 = 0, Easy2 = 1, Medium1 = 2, Medium2 = 3, Hard1 = 4, Hard2 = 5;
 
 	static CharacterManager Chara
 	{
@@ -450,15 +450,28 @@ public class RunJobTests : System.IDisposable
 		Assert.True(HUD.ReviveMenu.gameObject.activeSelf);
 	}
 
-	// J19: each of these trap kinds kills the runner where it meets it (x: the trap's place)
+	// J19: each of these trap kinds kills the runner where it meets it (x: the trap's place; off: the
+	// block's earlier hazards, switched off so that the runner meets this one first; jump: over the pit)
 	[Theory]
-	[InlineData(Easy1, 50f)]	// spikes
-	[InlineData(Medium1, 54f)]	// falling anvil
-	[InlineData(Medium2, 46f)]	// shark
-	[InlineData(Hard1, 56f)]	// missile flying at the runner
-	public void TrapKindsKillAtTheTrap(int block, float x)
+	[InlineData(Easy1, 50f, "")]	// spikes
+	[InlineData(Easy1, 64f, "Spikes")]	// mine
+	[InlineData(Easy2, 62f, "", 44.5f)]	// snowman
+	[InlineData(Medium1, 54f, "")]	// falling anvil
+	[InlineData(Medium2, 46f, "")]	// shark
+	[InlineData(Medium2, 60f, "Shark")]	// combuster
+	[InlineData(Hard1, 56f, "Drone")]	// missile flying at the runner
+	[InlineData(Hard1, 36f, "MissileRig")]	// drone laser, fired as the runner meets its trigger
+	[InlineData(Hard2, 64f, "", 36.5f)]	// giant feet
+	public void TrapKindsKillAtTheTrap(int block, float x, string off, float jump = 0f)
 	{
 		RunnerController runner = Harness.StartRun(block);
+		if (off != "")
+			GameManager.MapManager.MapBlocks[1].transform.FindChild(off).gameObject.SetActive(false);
+		if (jump > 0f)
+		{
+			Assert.True(RunTo(jump));
+			Harness.Type("w");
+		}
 		Assert.True(Harness.WaitFor(() => runner.State == CharaState.Die, 10f), "no hit");
 		Assert.InRange(GameManager.Player.position.x, x - 1.5f, x);
 		Assert.StartsWith("kill_", runner.AnimationSprite.AnimName);
