@@ -67,6 +67,9 @@ public static class Commands
 			player = "player=" + GameManager.Player.GetComponent<RunnerController>().State
 				+ " x=" + f(pos.x) + " y=" + f(pos.y);
 		}
+		GameObject menu = EngineHost.Find("MainMenu");
+		if (EngineHost.SceneName == "Main Menu" && menu != null)
+			player = "menu=" + menu.GetComponent<MainMenu>().State + " " + player;
 		EngineHost.Output("t=" + f(EngineHost.RealTime) + " scene=" + EngineHost.SceneName + " " + player
 			+ " distance=" + f(StatePlayer.Distance) + " coins=" + StatePlayer.Coin
 			+ " energy=" + f(StatePlayer.CurrentEnergy) + "/" + f(StatePlayer.MaxEnergy)

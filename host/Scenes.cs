@@ -55,6 +55,9 @@ public static class Scenes
 		currency.CoinText = text(currency.gameObject, "CoinText", "", -0.05f, 0f);
 		currency.DNAText = text(currency.gameObject, "DNAText", "", 0.05f, 0f);
 
+		// The main screen's Play button starts a run.
+		button<PlayMenuBehaviour>(Build.Obj("MainScreen", frameobject), "PlayButton", "play", -0.1f);
+
 		LevelMenuBehaviour level = Build.Child<LevelMenuBehaviour>(frameobject, "Level", -0.3f, 0.45f);
 		level.LevelText = text(level.gameObject, "LevelText", "", 0f, 0f);
 
@@ -62,6 +65,7 @@ public static class Scenes
 		frame.UIRate = Build.Obj("UIRate", frameobject).transform;
 		GameObject dialog = Build.Obj("DialogDailyChallenge", frameobject);
 		text(dialog, "DialogText", "Daily challenge completed!", 0f, 0f);
+		button<ClaimMenuBehaviour>(dialog, "ClaimButton", "claim reward", -0.1f);
 		dialog.SetActive(false);
 		frame.DialogDailyChallenge = dialog.transform;
 

@@ -20,7 +20,10 @@ public class MainMenu : MonoBehaviour
 	#region UNITY LIFE CYCLE :
 	private void Awake(){
 		this._animator = this.GetComponent<Animator>();
-		this._state = MenuState.MainMenu;
+		// Back from a run the menu opens on its main screen, otherwise on the front screen.
+		this._state = StatePlayer.MenuFlag ? MenuState.MainMenu : MenuState.Front;
+		this._animator.Play(this._state.ToString());
+		StatePlayer.MenuFlag = false;
 	}
 	#endregion
 	

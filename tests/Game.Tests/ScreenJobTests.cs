@@ -338,6 +338,7 @@ public class ScreenJobTests
 		Harness.Boot("Main Menu");
 		Harness.Type("wait 0.1");
 		MainMenu menu = EngineHost.Find("MainMenu").GetComponent<MainMenu>();
+		Assert.Equal(MenuState.Front, menu.State);
 		Assert.Equal("123", EngineHost.Find("CoinText").GetComponent<TextMesh>().text);
 		Assert.Equal("7", EngineHost.Find("LevelText").GetComponent<TextMesh>().text);
 		Assert.Equal("1 / 3", EngineHost.Find("Count").GetComponent<TextMesh>().text);
@@ -357,19 +358,49 @@ public class ScreenJobTests
 		noException();
 	}
 
-	// J3 rule: a daily challenge just completed (New) opens its dialog over the main menu and blocks the buttons.
+	// J3: back from a run the menu opens on its main screen, whose Play button starts the next run.
 	[Fact]
-	public void MainMenuOpensTheDailyChallengeDialog()
+	public void MainMenuComesBackFromARunAndPlays()
+	{
+		PlayerData.DailyChallenge = PlayerData.generateDailyChallenge(0, -1);
+		Harness.StartRun();
+		Harness.Type("esc", "click MainMenu", "wait 0.5", "click Yes");
+		Assert.True(Harness.WaitFor(() => EngineHost.SceneName == "Main Menu", 3f), "stayed in " + EngineHost.SceneName);
+		Assert.Equal(MenuState.MainMenu, EngineHost.Find("MainMenu").GetComponent<MainMenu>().State);
+		Assert.False(StatePlayer.MenuFlag);
+		Harness.Type("wait 0.5", "click PlayButton");
+		Assert.True(Harness.WaitFor(() => EngineHost.SceneName == "level Transition", 1f), "Play did not start a run");
+		Assert.True(Harness.WaitFor(() => Harness.Runner != null && Harness.Runner.State == CharaState.Run, 10f));
+		noException();
+	}
+
+	// J28: a challenge just completed (New) opens its dialog over the main menu and blocks the buttons; its button
+	// pays the reward once, counts the completion, saves, and gives the buttons back.
+	[Fact]
+	public void DailyChallengeRewardIsClaimedInTheMainMenu()
 	{
 		PlayerData.DailyChallenge = PlayerData.generateDailyChallenge(0, -1);
 		PlayerData.DailyChallenge.addValue(PlayerData.DailyChallenge.MaxValue);
+		PlayerData.CoinCount = 0;
+		PlayerData.DNACount = 0;
+		PlayerData.DailyCompleteCount = 0;
 		Harness.Boot("Main Menu");
 		Harness.Type("wait 0.1");
 		MainMenu menu = EngineHost.Find("MainMenu").GetComponent<MainMenu>();
-		Assert.NotNull(EngineHost.Find("DialogDailyChallenge"));
 		Assert.True(menu.DialogFlag);
+		Harness.Type("click Currency", "wait 0.2", "click PlayButton", "wait 0.2");
+		Assert.Equal(MenuState.Front, menu.State);
+		Assert.Equal("Main Menu", EngineHost.SceneName);
+		Harness.Type("click ClaimButton");
+		Assert.Null(EngineHost.Find("DialogDailyChallenge"));
+		Assert.Equal(PlayerData.DailyChallenge.RwrdAmount, PlayerData.CoinCount + PlayerData.DNACount);
+		Assert.Equal(DailyChallengeStatus.Completed, PlayerData.DailyChallenge.Status);
+		Assert.Equal(1, PlayerData.DailyCompleteCount);
+		PlayerData.DailyCompleteCount = 0;
+		XMLManager.readData();
+		Assert.Equal(1, PlayerData.DailyCompleteCount);
 		Harness.Type("click Currency", "wait 0.2");
-		Assert.Equal(MenuState.MainMenu, menu.State);
+		Assert.Equal(MenuState.Laboratory, menu.State);
 		noException();
 	}
 
