@@ -126,7 +126,9 @@ public static partial class Prefabs
 		sound(portal, "greenhole", 1.5f);
 		Build.Box(portal, 1.5f, 3f, true);
 		portal.AddComponent<PortalBehaviour>();
-		portal.AddComponent<LevelUnlocker>().LevelID = level + 1;
+		// Only a level that opens by green hole (Locked) gets its unlocker: the sold and the date-limited ones do not.
+		if (level + 1 < PlayerData.LevelDatas.Count && PlayerData.LevelDatas[level + 1].Status == ItemStatus.Locked)
+			portal.AddComponent<LevelUnlocker>().LevelID = level + 1;
 		// active children, as the warp block's
 		return block.gameObject;
 	}

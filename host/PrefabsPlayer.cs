@@ -31,7 +31,8 @@ public static partial class Prefabs
 
 	/// <summary>
 	/// The body box stands on y 0.4..2.0 of the runner, so on ground of top y 0 the runner sits at
-	/// y -0.4; Feet is the bottom of the box and the GroundD points lie below the ground top.
+	/// y -0.4; the GroundD points lie below the ground top. Feet sits 0.59 above the soles, so the ground
+	/// check's circle (radius 0.6) reaches just below them and a landing counts at touch-down, not above it.
 	/// </summary>
 	static GameObject player()
 	{
@@ -50,7 +51,7 @@ public static partial class Prefabs
 			Build.Obj("GroundD0", go, 0.4f, -0.6f).transform,
 			Build.Obj("GroundD1", go, -0.2f, -0.6f).transform
 		};
-		runner.Feet = Build.Obj("Feet", go, 0f, 0.4f).transform;
+		runner.Feet = Build.Obj("Feet", go, 0f, 0.99f).transform;
 		runner.StepParticle = Build.Child<ParticleSystem>(go, "StepParticle").transform;
 		runner.LandParticleTemplate = asset("Particle/Land");
 		runner.Trail = Build.Child<TrailManager>(go, "Trail");
@@ -58,6 +59,9 @@ public static partial class Prefabs
 		runner.SFXManager = sfx;
 		// thrust has to beat gravity 2 x 9.81 (the field's default 5 cannot lift the runner)
 		runner.JetPackPower = 40f;
+		// a ground jump, plain or from a dash, lands inside the 1.3 s after which a landing forces a roll (with the
+		// field's default 650 a plain jump stays up 1.33 s, so every jump would end in a roll)
+		runner.MaxJumpPower = 600f;
 
 		// the muncher follows this point; it stays a direct child of the player
 		GameObject target = Build.Obj("MuncherTarget", go, -1.5f, 2f);

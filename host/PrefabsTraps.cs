@@ -168,7 +168,10 @@ public static partial class Prefabs
 		crate.ParticleTemplate = asset("Particle/Smash");
 	}
 
-	/// <summary>A drone hovering at x that follows the camera once fired; its laser is what its clip would sweep.</summary>
+	/// <summary>
+	/// A drone hovering at x that follows the camera once fired. Its laser rests in the drone until the clip sweeps
+	/// it back past the runner at head height (y 1 to 1.4 over the ground): a roll under it or a jump over it passes.
+	/// </summary>
 	static void drone(GameObject block, float x)
 	{
 		GameObject go = Build.Obj("Drone", block, x, 7f);
@@ -176,7 +179,12 @@ public static partial class Prefabs
 		DroneBehaviour drone = go.AddComponent<DroneBehaviour>();
 		drone.DroneRenderer = look(Build.Obj("Renderer", go), "drone").transform;
 		Build.Box(Build.Child<DroneTrigger>(go, "DroneTrigger", -10f, -2f).gameObject, 1f, 10f, true);
-		Build.Box(Build.Child<DroneLaser>(go, "Laser", 0f, -3.5f).gameObject, 8f, 7f, true);
+		DroneLaserClip clip = Build.Child<DroneLaserClip>(go, "Laser");
+		Build.Box(clip.gameObject, 1f, 0.4f, true);
+		clip.gameObject.AddComponent<DroneLaser>();
+		clip.From = new Vector3(6f, -5.8f, 0f);
+		clip.To = new Vector3(-10f, -5.8f, 0f);
+		clip.Length = 2f;
 	}
 
 	/// <summary>A shark whose fin sticks out of the ground at x; the head waits below for its pop-out clip.</summary>

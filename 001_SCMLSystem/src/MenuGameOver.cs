@@ -683,8 +683,10 @@ public class MenuGameOver : MonoBehaviour
 	{
 		if (PlayerData.DailyChallenge.ChallengeType == DailyChallengeType.LevelUp)
 		{
-			// Levels gained this run, counted by both the count and skip paths.
+			// Levels gained this run, counted by both the count and skip paths; added once, so the
+			// restart and main-menu passes add none again.
 			PlayerData.DailyChallenge.addValue(_deltalv);
+			_deltalv = 0;
 		}
 	}
 	

@@ -270,7 +270,8 @@ public class RuleTests
 
 	#region GAME OVER COUNT :
 	// J23: the game-over count adds the run to the level bar (a level and a DNA per cap crossed, none past LevelCap), coins plus the
-	// BiogelBooster bonus, the run's own record and the LevelUp challenge; a click on the TouchPanel skips to the same end
+	// BiogelBooster bonus, the run's own record and the LevelUp challenge (once, also after restart or main menu); a click on
+	// the TouchPanel skips to the same end
 	[Theory]
 	[InlineData(false, 0, 1, 400, 1200, 100, 50, 3, 150)]
 	[InlineData(true, 0, 1, 400, 1200, 100, 50, 3, 150)]
@@ -308,6 +309,10 @@ public class RuleTests
 		Assert.Equal(endCoins, PlayerData.CoinCount);
 		Assert.Equal(endLevel - level, PlayerData.DNACount);
 		Assert.Equal(Math.Max(500f, run), PlayerData.DistanceRecord);
+		Assert.Equal(endLevel - level, PlayerData.DailyChallenge.CurrentValue);
+		// leaving checks the challenges again: the levels are not counted twice
+		Harness.Type("click " + (skip ? "MainMenuButton" : "RestartButton"));
+		Assert.True(Harness.WaitFor(() => EngineHost.SceneName != "Level 1", 3f));
 		Assert.Equal(endLevel - level, PlayerData.DailyChallenge.CurrentValue);
 		Assert.DoesNotContain(Harness.Log, l => l.Contains("Exception"));
 		PlayerData.CurrentLevel = 1;
@@ -413,6 +418,31 @@ public class RuleTests
 		Assert.Equal(DailyChallengeStatus.Uncompleted, c.Status);
 		Assert.Equal(DateTime.Now.Day, PlayerData.ChallengeDay);
 		Assert.Equal(DateTime.Now.Month, PlayerData.ChallengeMonth);
+	}
+
+	// J32, J25: a green hole opens only a level that opens by green hole: Level 3's leaves the sold Level 4 unbought in the
+	// save, and the next run is in an unlocked level
+	[Fact]
+	public void GreenHoleLeavesASoldLevelUnbought()
+	{
+		string before = statuses();
+		try {
+			setStatuses("U UU UUUBB");
+			Harness.Boot("Level 3");
+			StatePlayer.SelectedLevel = 2;
+			Assert.True(Harness.WaitFor(() => Harness.Runner != null && Harness.Runner.State == CharaState.Run, 10f));
+			Harness.PlaceAhead("Block/Finish/2", 2f, -GameManager.Player.position.y);
+			Assert.True(Harness.WaitFor(() => EngineHost.SceneName == "level Transition", 10f), "the level did not end");
+			setStatuses("U UU UUUUU");
+			XMLManager.readData();
+			Assert.Equal(ItemStatus.Unbought, PlayerData.LevelDatas[3].Status);
+			Assert.Equal(ItemStatus.Unlocked, PlayerData.LevelDatas[StatePlayer.SelectedLevel].Status);
+			Assert.NotEqual(3, StatePlayer.SelectedLevel);
+		}
+		finally {
+			setStatuses(before);
+			StatePlayer.SelectedLevel = 0;
+		}
 	}
 
 	// J32, J1: at load a daily item unlocks its content inside its window (ends included) and relocks it outside; an activated

@@ -126,7 +126,7 @@ public class RunJobTests : System.IDisposable
 	#endregion
 
 	#region 4 run controls
-	// J8: W jumps, D dashes, S rolls, D in the air air-dashes; each counts
+	// J8: W jumps, D dashes, S rolls, D in the air air-dashes; each counts, and a landing is on the ground
 	[Fact]
 	public void KeysJumpDashRollAndAirDash()
 	{
@@ -137,10 +137,12 @@ public class RunJobTests : System.IDisposable
 		Harness.Type("w", "wait 0.2");
 		Assert.True(runner.transform.position.y > 1f);
 		Assert.Equal(CharaState.StartJump, runner.State);
-		Harness.Type("wait 0.2", "d", "wait 0.05");
+		Harness.Type("wait 0.05", "d", "wait 0.05");
 		Assert.Equal(CharaState.AirDash, runner.State);
 		Assert.Equal(0f, body.gravityScale);
+		// lands running (under 1.3 s in the air), on the ground and not above it
 		Assert.True(Harness.WaitFor(() => runner.State == CharaState.Run, 3f));
+		Assert.InRange(runner.transform.position.y, -0.42f, -0.38f);
 
 		Harness.Type("d", "wait 0.05");
 		Assert.Equal(CharaState.Dash, runner.State);
@@ -460,7 +462,7 @@ public class RunJobTests : System.IDisposable
 	[InlineData(Medium2, 46f, "")]	// shark
 	[InlineData(Medium2, 60f, "Shark")]	// combuster
 	[InlineData(Hard1, 56f, "Drone")]	// missile flying at the runner
-	[InlineData(Hard1, 36f, "MissileRig")]	// drone laser, fired as the runner meets its trigger
+	[InlineData(Hard1, 45f, "MissileRig")]	// drone laser, fired as the runner meets its trigger, swept back at head height
 	[InlineData(Hard2, 64f, "", 36.5f)]	// giant feet
 	public void TrapKindsKillAtTheTrap(int block, float x, string off, float jump = 0f)
 	{
@@ -475,6 +477,20 @@ public class RunJobTests : System.IDisposable
 		Assert.True(Harness.WaitFor(() => runner.State == CharaState.Die, 10f), "no hit");
 		Assert.InRange(GameManager.Player.position.x, x - 1.5f, x);
 		Assert.StartsWith("kill_", runner.AnimationSprite.AnimName);
+	}
+
+	// J19: the runner's own move decides the drone: a roll timed under its sweeping laser passes it until it leaves
+	[Fact]
+	public void DroneLaserIsPassedByARoll()
+	{
+		RunnerController runner = Harness.StartRun(Hard1);
+		Transform block = GameManager.MapManager.MapBlocks[1].transform;
+		block.FindChild("MissileRig").gameObject.SetActive(false);
+		GameObject drone = block.FindChild("Drone").gameObject;
+		Assert.True(RunTo(41.5f));
+		Harness.Type("s");
+		Assert.True(Harness.WaitFor(() => drone == null, 4f), "the drone never left");
+		Assert.NotEqual(CharaState.Die, runner.State);
 	}
 	#endregion
 }
