@@ -1,8 +1,11 @@
+using System.Collections.Generic;
 using System.Globalization;
+using System.Linq;
 using UnityEngine;
 
 /// <summary>
-/// The typed commands: keys, the Vertical axis, clicks, waiting, and two views of the state (status, show).
+/// The typed commands: keys, the Vertical axis, clicks, waiting, and three views of the state (status, show,
+/// sounds).
 /// Every command that acts runs the frames it needs.
 /// </summary>
 public static class Commands
@@ -31,8 +34,9 @@ public static class Commands
 			break;
 		case "status": status(); break;
 		case "show": show(); break;
+		case "sounds": sounds(); break;
 		default:
-			EngineHost.Output("unknown command: " + line + " (w d s q esc, up S, down S, click NAME, wait S, status, show)");
+			EngineHost.Output("unknown command: " + line + " (w d s q esc, up S, down S, click NAME, wait S, status, show, sounds)");
 			break;
 		}
 	}
@@ -57,7 +61,8 @@ public static class Commands
 	}
 
 	/// <summary>
-	/// One line: time, scene, player state and position, distance, coins, energy, shield, machines.
+	/// One line: time, scene, player state and position, distance, coins, energy, shield, machines, and the main
+	/// camera's position, size, viewport rect and aspect.
 	/// </summary>
 	private static void status()
 	{
@@ -73,11 +78,21 @@ public static class Commands
 		EngineHost.Output("t=" + f(EngineHost.RealTime) + " scene=" + EngineHost.SceneName + " " + player
 			+ " distance=" + f(StatePlayer.Distance) + " coins=" + StatePlayer.Coin
 			+ " energy=" + f(StatePlayer.CurrentEnergy) + "/" + f(StatePlayer.MaxEnergy)
-			+ " shield=" + StatePlayer.CurrentShield + " machines=" + StatePlayer.MachineCount);
+			+ " shield=" + StatePlayer.CurrentShield + " machines=" + StatePlayer.MachineCount + view());
+	}
+
+	private static string view()
+	{
+		Camera cam = Camera.main;
+		if (cam == null)
+			return "";
+		Rect r = cam.rect;
+		return " camera=" + f(cam.transform.position.x) + "," + f(cam.transform.position.y) + " size=" + f(cam.orthographicSize)
+			+ " rect=(" + f(r.x) + ", " + f(r.y) + ", " + f(r.width) + ", " + f(r.height) + ") aspect=" + f(cam.aspect);
 	}
 
 	/// <summary>
-	/// The text of every active TextMesh, as "object: text".
+	/// The text of every active TextMesh, as "object: text", and every shown danger warning with its position.
 	/// </summary>
 	private static void show()
 	{
@@ -85,7 +100,29 @@ public static class Commands
 			TextMesh text = go.GetComponent<TextMesh>();
 			if (text != null && go.activeInHierarchy && !string.IsNullOrEmpty(text.text))
 				EngineHost.Output(go.name + ": " + text.text.Replace("\n", " / "));
+			if (go.activeInHierarchy && go.GetComponent<DangerUI>() != null)
+				EngineHost.Output("DangerUI: warning at " + f(go.transform.position.x) + "," + f(go.transform.position.y));
 		}
+	}
+
+	/// <summary>
+	/// The sounds played since the last `sounds`, as "object: clip", in the order heard (Program hooks it up).
+	/// </summary>
+	private static readonly List<string> _heard = new List<string>();
+
+	public static void Heard(AudioSource source, AudioClip clip)
+	{
+		_heard.Add(source.gameObject.name + ": " + (clip != null ? clip.name : "no clip"));
+	}
+
+	/// <summary>
+	/// One line a source and clip that played since the last `sounds`, as "object: clip xN".
+	/// </summary>
+	private static void sounds()
+	{
+		foreach (IGrouping<string, string> played in _heard.GroupBy(heard => heard))
+			EngineHost.Output(played.Key + " x" + played.Count());
+		_heard.Clear();
 	}
 
 	private static string f(float value)

@@ -133,6 +133,8 @@ public static class Scenes
 		GameObject uiobject = Build.Obj("UICamera", camobject);
 		Camera uicam = camera(uiobject, 5f, false);
 		uicam.cullingMask = 1 << UILayer;
+		// The HUD's letterbox, before the frame below sizes itself to this camera's view.
+		uiobject.AddComponent<CameraFixedAspect>().Frame = new Texture2D();
 		audio(uiobject, null, 0f);
 		UICamera ui = uiobject.AddComponent<UICamera>();
 		ui.ClickSFX = new AudioClip("click", 0.2f);

@@ -22,9 +22,9 @@ namespace UnityEngine
 		/// <summary>How many times Play or PlayOneShot was called (stand-in, for the host and tests).</summary>
 		public int playCount { get { return _playcount; } }
 
-		public void Play() { _playing = true; _playcount++; }
+		public void Play() { _playing = true; _playcount++; EngineHost.SoundPlayed(this, clip); }
 		public void Pause() { _playing = false; }
 		public void Stop() { _playing = false; }
-		public void PlayOneShot(AudioClip clip) { _playcount++; }
+		public void PlayOneShot(AudioClip clip) { _playcount++; EngineHost.SoundPlayed(this, clip); }
 	}
 }

@@ -28,10 +28,17 @@ namespace UnityEngine
 		/// <summary>Renderers seen by a camera at the last visibility pass.</summary>
 		private static readonly HashSet<Renderer> _visible = new HashSet<Renderer>(ReferenceEqualityComparer.Instance);
 
-		/// <summary>Width over height; from Screen and rect until set.</summary>
+		/// <summary>Width over height; until set, that of the part of rect that lies on the screen, as Unity renders
+		/// only that part (a rect of height 1.25 is drawn 1 high).</summary>
 		public float aspect
 		{
-			get { return _aspect >= 0f ? _aspect : Screen.width * rect.width / (Screen.height * rect.height); }
+			get
+			{
+				if (_aspect >= 0f) return _aspect;
+				float width = Math.Min(rect.x + rect.width, 1f) - Math.Max(rect.x, 0f);
+				float height = Math.Min(rect.y + rect.height, 1f) - Math.Max(rect.y, 0f);
+				return Screen.width * width / (Screen.height * height);
+			}
 			set { _aspect = value; }
 		}
 

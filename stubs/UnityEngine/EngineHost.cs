@@ -27,6 +27,9 @@ namespace UnityEngine
 
 		public static Action<string> Output = Console.WriteLine;
 
+		/// <summary>Told of every sound played (Play or PlayOneShot): the source and the clip.</summary>
+		public static Action<AudioSource, AudioClip> SoundPlayed = (source, clip) => { };
+
 		public static string[] LayerNames = defaultLayers();
 
 		private static string[] defaultLayers()

@@ -213,19 +213,30 @@ public class RunJobTests : System.IDisposable
 		Assert.Equal(12f, cam.BGFrame.transform.localScale.y, 3);
 	}
 
-	// J10: the aspect camera letterboxes a 4:3 screen to 16:9, and the frames on it fit the 16:9 view
-	[Fact]
-	public void AspectCameraLetterboxes()
+	// J10: the aspect cameras letterbox a 4:3 screen and pillarbox a 20:9 one to 16:9 (a rect past the screen is
+	// seen only on it), and the frames on the game and UI cameras fit the 16:9 view
+	[Theory]
+	[InlineData(1280, 960, 0f, 0.125f, 1f, 0.75f)]
+	[InlineData(2400, 1080, 0.1f, 0f, 0.8f, 1.25f)]
+	public void AspectCamerasLetterbox(int width, int height, float x, float y, float w, float h)
 	{
-		Screen.height = 960;
+		Screen.width = width;
+		Screen.height = height;
 		try {
 			Harness.Boot("Level 1");
-			GameCamera cam = GameManager.GameCamera;
-			Assert.Equal(0.75f, cam.camera.rect.height, 3);
-			Assert.Equal(0.125f, cam.camera.rect.y, 3);
-			Assert.Equal(10f * 16f / 9f, cam.UIFrame.transform.localScale.x, 2);
+			foreach (Camera cam in new[] { GameManager.GameCamera.camera, GameManager.UICamera.camera }) {
+				Assert.Equal(x, cam.rect.x, 3);
+				Assert.Equal(y, cam.rect.y, 3);
+				Assert.Equal(w, cam.rect.width, 3);
+				Assert.Equal(h, cam.rect.height, 3);
+				Assert.Equal(16f / 9f, cam.aspect, 3);
+			}
+			Assert.NotNull(GameManager.UICamera.GetComponent<CameraFixedAspect>());
+			Assert.Equal(10f * 16f / 9f, GameManager.GameCamera.UIFrame.transform.localScale.x, 2);
+			Assert.Equal(10f * 16f / 9f, GameManager.UICamera.UIFrame.transform.localScale.x, 2);
 		}
 		finally {
+			Screen.width = 1280;
 			Screen.height = 720;
 		}
 	}

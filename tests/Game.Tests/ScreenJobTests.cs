@@ -293,21 +293,25 @@ public class ScreenJobTests
 		noException();
 	}
 
-	// J30: the level music and the runner's sounds follow the BGM and SFX toggles.
+	// J30: the level music follows the BGM toggle, the runner's and the biogel's sounds the SFX toggle.
 	[Theory]
-	[InlineData(true)]
-	[InlineData(false)]
-	public void SoundTogglesAreObeyed(bool on)
+	[InlineData(true, true)]
+	[InlineData(false, false)]
+	[InlineData(false, true)]
+	public void SoundTogglesAreObeyed(bool bgm, bool sfx)
 	{
 		Harness.Boot("Level 1");
-		PlayerData.EnableBGM = on;
-		PlayerData.EnableSFX = on;
+		PlayerData.EnableBGM = bgm;
+		PlayerData.EnableSFX = sfx;
 		Assert.True(Harness.WaitFor(() => Harness.Runner != null && Harness.Runner.State == CharaState.Run, 10f));
-		Harness.Type("w", "wait 0.1");
-		SFXManagerPlayer sfx = Harness.Runner.SFXManager;
-		Assert.Equal(on, GameManager.GameCamera.GetComponent<GameSoundManager>().BGM.isPlaying);
-		Assert.Equal(on, sfx.JumpSFX.playCount > 0);
-		Assert.Equal(on, sfx.StepSFX.playCount > 0);
+		Harness.PlaceAhead("Pickup/Biogel", 2f);
+		Harness.Type("wait 0.3", "w", "wait 0.1");
+		SFXManagerPlayer player = Harness.Runner.SFXManager;
+		GameSoundManager sound = GameManager.GameCamera.GetComponent<GameSoundManager>();
+		Assert.Equal(bgm, sound.BGM.isPlaying);
+		Assert.Equal(sfx, player.JumpSFX.playCount > 0);
+		Assert.Equal(sfx, player.StepSFX.playCount > 0);
+		Assert.Equal(sfx, sound.BioSound.playCount > 0);
 	}
 
 	// J31: a level fades out from black at load; leaving it fades in and shows the loading screen before the next scene.
