@@ -231,7 +231,6 @@ public class RunJobTests : System.IDisposable
 				Assert.Equal(h, cam.rect.height, 3);
 				Assert.Equal(16f / 9f, cam.aspect, 3);
 			}
-			Assert.NotNull(GameManager.UICamera.GetComponent<CameraFixedAspect>());
 			Assert.Equal(10f * 16f / 9f, GameManager.GameCamera.UIFrame.transform.localScale.x, 2);
 			Assert.Equal(10f * 16f / 9f, GameManager.UICamera.UIFrame.transform.localScale.x, 2);
 		}

@@ -187,15 +187,13 @@ public class ScreenJobTests
 		noException();
 	}
 
-	// J24: Yes after Restart or Main menu leaves the paused level for that scene.
-	[Theory]
-	[InlineData("Restart", "level Transition")]
-	[InlineData("MainMenu", "Main Menu")]
-	public void PauseMenuYesLeaves(string button, string scene)
+	// J24: Yes after Restart leaves the paused level for the transition (Main menu: MainMenuComesBackFromARunAndPlays).
+	[Fact]
+	public void PauseMenuYesLeaves()
 	{
 		Harness.StartRun();
-		Harness.Type("esc", "click " + button, "wait 0.5", "click Yes");
-		Assert.True(Harness.WaitFor(() => EngineHost.SceneName == scene, 3f), "stayed in " + EngineHost.SceneName);
+		Harness.Type("esc", "click Restart", "wait 0.5", "click Yes");
+		Assert.True(Harness.WaitFor(() => EngineHost.SceneName == "level Transition", 3f), "stayed in " + EngineHost.SceneName);
 		Assert.Equal(1f, Time.timeScale);
 		noException();
 	}
