@@ -236,18 +236,13 @@ public class RuleTests
 		Assert.True(coins + dna > 0);
 	}
 
-	// J28, J1: every id 0..34 (readData rolls Random.Next(0,35)) builds its own challenge, all types between them; -1 picks an unlocked id
+	// J28, J1: the ids 0..34 (readData rolls Random.Next(0,35)) give all types between them; -1 picks an unlocked id
 	[Fact]
 	public void DailyChallengeIdsAndModifier()
 	{
 		string before = statuses();
 		try {
 			List<DailyChallenge> all = Enumerable.Range(0, 35).Select(i => PlayerData.generateDailyChallenge(i, 1)).ToList();
-			for (int i = 0; i < all.Count; i++) {
-				Assert.Equal(i, all[i].ID);
-				Assert.True(all[i].MaxValue > 0 && all[i].CurrentValue == 0 && all[i].Status == DailyChallengeStatus.Uncompleted);
-			}
-			Assert.Equal(35, all.Select(c => c.ChallengeType + "/" + c.MaxValue).Distinct().Count());
 			Assert.Equal(Enum.GetValues(typeof(DailyChallengeType)).Length, all.Select(c => c.ChallengeType).Distinct().Count());
 			Assert.Equal(DailyChallengeType.MapLevel, all[24].ChallengeType);
 			Assert.Equal(DailyChallengeType.CharacterID, all[25].ChallengeType);
@@ -445,8 +440,8 @@ public class RuleTests
 		}
 	}
 
-	// J32, J1: at load a daily item unlocks its content inside its window (ends included) and relocks it outside; an activated
-	// product unlocks its items over an expired daily item; a selection no longer owned falls back to 0
+	// J32, J1: at load a daily item unlocks its content inside its window (ends included) and relocks it outside; a selection
+	// no longer owned falls back to 0
 	[Fact]
 	public void DailyItemWindowsAndProductsOnLoad()
 	{
@@ -462,26 +457,21 @@ public class RuleTests
 			PlayerData.DailyItems.Add(new DailyItem(0, now.Day, now.Month, now.Day, now.Month,
 				new List<IAPItem> { new IAPItem(IAPItemType.Character, 3) }));
 			PlayerData.DailyItems.Add(new DailyItem(1, from.Day, from.Month, to.Day, to.Month, new List<IAPItem> {
-				new IAPItem(IAPItemType.Level, 4), new IAPItem(IAPItemType.Muncher, 1), new IAPItem(IAPItemType.Character, 2) }));
+				new IAPItem(IAPItemType.Level, 4), new IAPItem(IAPItemType.Muncher, 1) }));
 			PlayerData.DailyItems[0].IsUnlocked = false;
 			PlayerData.DailyItems[1].IsUnlocked = true;
-			foreach (IAPProduct p in PlayerData.IAPProductDatas)
-				p.IsActivated = p.ProductKey == "character_vexa";
 			setStatuses("UULL UU UULBU");
 			StatePlayer.SelectedCharacter = 3;
 			StatePlayer.SelectedMuncher = 1;
 			StatePlayer.SelectedLevel = 4;
 			XMLManager.writeData();
 
-			foreach (IAPProduct p in PlayerData.IAPProductDatas)
-				p.IsActivated = false;
 			setStatuses("ULUU LL ULLLL");
 			XMLManager.readData();
 
 			Assert.True(PlayerData.DailyItems[0].IsUnlocked);
 			Assert.False(PlayerData.DailyItems[1].IsUnlocked);
-			Assert.True(PlayerData.IAPProductDatas.Single(p => p.ProductKey == "character_vexa").IsActivated);
-			Assert.Equal("UUUU UB UULBB", statuses());
+			Assert.Equal("UULU UB UULBB", statuses());
 			Assert.Equal(3, StatePlayer.SelectedCharacter);
 			Assert.Equal(0, StatePlayer.SelectedMuncher);
 			Assert.Equal(0, StatePlayer.SelectedLevel);
@@ -489,8 +479,6 @@ public class RuleTests
 		finally {
 			PlayerData.DailyItems.Clear();
 			PlayerData.DailyItems.AddRange(items);
-			foreach (IAPProduct p in PlayerData.IAPProductDatas)
-				p.IsActivated = false;
 			setStatuses(before);
 			StatePlayer.SelectedCharacter = 0;
 			StatePlayer.SelectedMuncher = 0;

@@ -43,31 +43,6 @@ public class RunJobTests : System.IDisposable
 		return part.GetComponent<Animator>().GetState(0);
 	}
 
-	#region 1 save and load
-	// J1, J2: a run's result, saved by the game-over count, is read back at the next boot
-	[Fact]
-	public void RunResultIsSavedAndReadAtNextBoot()
-	{
-		PlayerData.CoinCount = 10;
-		PlayerData.JumpCount = 0;
-		PlayerData.DNACount = 0;
-		Harness.StartRun(Easy1);
-		StatePlayer.ReviveCount = 0;
-		Harness.PlaceAhead("Pickup/Biogel", 2f);
-		Harness.Type("wait 0.5", "w");
-		Assert.True(Harness.WaitFor(() => HUD.GameoverMenu.Finished, 20f), "the game-over count never finished");
-		int coins = PlayerData.CoinCount;
-		Assert.True(StatePlayer.Coin >= 1);
-		Assert.Equal(10 + StatePlayer.Coin, coins);
-
-		PlayerData.CoinCount = 0;
-		PlayerData.JumpCount = 0;
-		Startup.Boot(1, "level Transition", -1);
-		Assert.Equal(coins, PlayerData.CoinCount);
-		Assert.Equal(1, PlayerData.JumpCount);
-	}
-	#endregion
-
 	#region 2 transition
 	// J5: the transition screen shows a tip, then loads the selected level 2 s later
 	[Fact]
@@ -446,7 +421,7 @@ public class RunJobTests : System.IDisposable
 	#endregion
 
 	#region 14 traps and death
-	// J19: a trap kills: die state, HUD hidden, a death counted, then the revive menu
+	// J19: a trap (the spikes) kills where it stands: die state, HUD hidden, a death counted, then the revive menu
 	[Fact]
 	public void TrapKillsAndOpensReviveMenu()
 	{
@@ -454,6 +429,8 @@ public class RunJobTests : System.IDisposable
 		PlayerData.DNACount = 1;
 		RunnerController runner = Harness.StartRun(Easy1);
 		Assert.True(Harness.WaitFor(() => runner.State == CharaState.Die, 8f), "the spikes never hit");
+		Assert.InRange(GameManager.Player.position.x, 48.5f, 50f);
+		Assert.StartsWith("kill_", runner.AnimationSprite.AnimName);
 		Assert.False(StatePlayer.Enable);
 		Assert.Equal("hide", Hud(HUD.Score));
 		Assert.Equal("hide", Hud(HUD.PauseButton));
@@ -462,10 +439,9 @@ public class RunJobTests : System.IDisposable
 		Assert.True(HUD.ReviveMenu.gameObject.activeSelf);
 	}
 
-	// J19: each of these trap kinds kills the runner where it meets it (x: the trap's place; off: the
+	// J19: each of the other trap kinds kills the runner where it meets it (x: the trap's place; off: the
 	// block's earlier hazards, switched off so that the runner meets this one first; jump: over the pit)
 	[Theory]
-	[InlineData(Easy1, 50f, "")]	// spikes
 	[InlineData(Easy1, 64f, "Spikes")]	// mine
 	[InlineData(Easy2, 62f, "", 44.5f)]	// snowman
 	[InlineData(Medium1, 54f, "")]	// falling anvil

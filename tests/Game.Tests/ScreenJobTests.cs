@@ -1,4 +1,3 @@
-using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -43,7 +42,7 @@ public class ScreenJobTests
 		Assert.DoesNotContain(Harness.Log, line => line.Contains("Exception"));
 	}
 
-	// J20: running into the pit kills the runner, who rises, then sinks out of view, and the game goes on to its menus.
+	// J20: running into the pit kills the runner, who rises, then sinks out of view; with no DNA the game goes on to game over.
 	[Fact]
 	public void PitFallKillsTheRunner()
 	{
@@ -52,7 +51,8 @@ public class ScreenJobTests
 		Assert.Equal(CharaState.Die, Harness.Runner.State);
 		Assert.False(StatePlayer.Enable);
 		Assert.True(Harness.WaitFor(() => GameManager.Player.position.y < -10f, 5f), "the body did not sink");
-		Assert.True(Harness.WaitFor(() => Frame.GameoverMenu.gameObject.activeSelf, 5f));
+		Assert.True(Harness.WaitFor(() => Frame.ReviveMenu.gameObject.activeSelf || Frame.GameoverMenu.gameObject.activeSelf, 5f));
+		Assert.True(Frame.GameoverMenu.gameObject.activeSelf, "a revive was offered with no DNA");
 		noException();
 	}
 
@@ -106,34 +106,31 @@ public class ScreenJobTests
 		noException();
 	}
 
-	// J22: with no revive left the revive menu offers a DNA revive; a click spends the DNA, otherwise (or with no DNA) game over.
+	// J22: with no revive left the revive menu offers a DNA revive; a click spends the DNA, otherwise game over.
 	[Theory]
-	[InlineData(3, true)]
-	[InlineData(3, false)]
-	[InlineData(0, false)]
-	public void ReviveMenuSpendsDnaOrEndsTheRun(int dna, bool click)
+	[InlineData(true)]
+	[InlineData(false)]
+	public void ReviveMenuSpendsDnaOrEndsTheRun(bool click)
 	{
 		startFinalRun();
-		PlayerData.DNACount = dna;
+		PlayerData.DNACount = 3;
 		Assert.True(Harness.WaitFor(() => Harness.Runner.State == CharaState.Die, 12f));
-		bool offered = Harness.WaitFor(() => Frame.ReviveMenu.gameObject.activeSelf || Frame.GameoverMenu.gameObject.activeSelf, 5f)
-			&& Frame.ReviveMenu.gameObject.activeSelf;
-		Assert.Equal(dna > 0, offered);
-		if (click)
-			Harness.Type("click ReviveMenu");
+		Assert.True(Harness.WaitFor(() => Frame.ReviveMenu.gameObject.activeSelf, 5f), "no revive offered");
 		if (click) {
+			Harness.Type("click ReviveMenu");
 			Assert.True(Harness.WaitFor(() => StatePlayer.Enable && Harness.Runner.State == CharaState.Run, 10f), "no revive");
-			Assert.Equal(dna - 1, PlayerData.DNACount);
+			Assert.Equal(2, PlayerData.DNACount);
 			Assert.False(Frame.GameoverMenu.gameObject.activeSelf);
 		}
 		else {
 			Assert.True(Harness.WaitFor(() => Frame.GameoverMenu.gameObject.activeSelf, 5f), "no game over");
-			Assert.Equal(dna, PlayerData.DNACount);
+			Assert.Equal(3, PlayerData.DNACount);
 		}
 		noException();
 	}
 
-	// J23: a final death leads to the count, which adds the run's coins to the total and saves; then the buttons leave.
+	// J23, J1, J2: a final death leads to the count, which adds the run's coins to the total and saves; then the buttons
+	// leave, and the next boot reads the total back.
 	[Theory]
 	[InlineData("RestartButton", "level Transition")]
 	[InlineData("MainMenuButton", "Main Menu")]
@@ -149,14 +146,13 @@ public class ScreenJobTests
 		Assert.Equal("Level 1", EngineHost.SceneName);
 		Assert.True(Harness.WaitFor(() => Frame.GameoverMenu.Finished, 10f), "the count never finished");
 		Assert.Equal(1000 + coins, PlayerData.CoinCount);
-		Assert.True(File.Exists("grdt"));
-		PlayerData.CoinCount = 0;
-		XMLManager.readData();
-		Assert.Equal(1000 + coins, PlayerData.CoinCount);
 		Harness.Type("click " + button);
 		Assert.True(Harness.WaitFor(() => EngineHost.SceneName == scene, 3f), "stayed in " + EngineHost.SceneName);
 		Assert.Equal(0, StatePlayer.Coin);
 		noException();
+		PlayerData.CoinCount = 0;
+		Startup.Boot(1, "level Transition", -1);
+		Assert.Equal(1000 + coins, PlayerData.CoinCount);
 	}
 
 	// J24: Escape pauses; Restart asks, No (or Escape) goes back to the panel; Resume restores the time scale.
@@ -187,12 +183,21 @@ public class ScreenJobTests
 		noException();
 	}
 
-	// J24: Yes after Restart leaves the paused level for the transition (Main menu: MainMenuComesBackFromARunAndPlays).
+	// J24, J31: the level fades out from black at load; Yes after Restart fades in, shows the loading screen and leaves
+	// the paused level for the transition (Main menu: MainMenuComesBackFromARunAndPlays).
 	[Fact]
-	public void PauseMenuYesLeaves()
+	public void PauseMenuYesFadesAndLeaves()
 	{
 		Harness.StartRun();
+		FaderBehaviour fader = GameManager.UICamera.Fader;
+		Assert.Equal("OUT", fader.GetComponent<Animator>().GetState(0));
+		Assert.Equal(CameraClearFlags.Depth, fader.camera.clearFlags);
+		Assert.False(fader.LoadingObject.gameObject.activeSelf);
 		Harness.Type("esc", "click Restart", "wait 0.5", "click Yes");
+		Assert.True(Harness.WaitFor(() => fader.LoadingObject.gameObject.activeSelf, 2f), "no loading screen");
+		Assert.Equal("Level 1", EngineHost.SceneName);
+		Assert.Equal("IN", fader.GetComponent<Animator>().GetState(0));
+		Assert.Equal(CameraClearFlags.SolidColor, fader.camera.clearFlags);
 		Assert.True(Harness.WaitFor(() => EngineHost.SceneName == "level Transition", 3f), "stayed in " + EngineHost.SceneName);
 		Assert.Equal(1f, Time.timeScale);
 		noException();
@@ -310,23 +315,6 @@ public class ScreenJobTests
 		Assert.Equal(sfx, player.JumpSFX.playCount > 0);
 		Assert.Equal(sfx, player.StepSFX.playCount > 0);
 		Assert.Equal(sfx, sound.BioSound.playCount > 0);
-	}
-
-	// J31: a level fades out from black at load; leaving it fades in and shows the loading screen before the next scene.
-	[Fact]
-	public void ScenesFadeOutAndIn()
-	{
-		Harness.StartRun();
-		FaderBehaviour fader = GameManager.UICamera.Fader;
-		Assert.Equal("OUT", fader.GetComponent<Animator>().GetState(0));
-		Assert.Equal(CameraClearFlags.Depth, fader.camera.clearFlags);
-		Assert.False(fader.LoadingObject.gameObject.activeSelf);
-		Harness.Type("esc", "click MainMenu", "wait 0.5", "click Yes");
-		Assert.True(Harness.WaitFor(() => fader.LoadingObject.gameObject.activeSelf, 2f), "no loading screen");
-		Assert.Equal("Level 1", EngineHost.SceneName);
-		Assert.Equal("IN", fader.GetComponent<Animator>().GetState(0));
-		Assert.Equal(CameraClearFlags.SolidColor, fader.camera.clearFlags);
-		noException();
 	}
 
 	// J3: the main menu shows the level, coins and daily challenge; the currency opens the DNA page, Back returns, Close opens the exit dialog.
