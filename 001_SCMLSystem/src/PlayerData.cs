@@ -10,12 +10,12 @@ using System.Collections.Generic;
 public static class PlayerData
 {
 	#region Settings
-	public static bool EnableBGM { get; set; } = true;
-	public static bool EnableSFX { get; set; } = true;
-	public static bool EnableVibration { get; set; } = true;
-	public static float MinSwipeVal { get; } = 0.5f;
-	public static float MaxSwipeVal { get; } = 1.5f;
-	public static float SwipeSensitivity { get; set; } = 1f;
+	public static bool EnableBGM = true;
+	public static bool EnableSFX = true;
+	public static bool EnableVibration = true;
+	public static readonly float MinSwipeVal = 0.5f;
+	public static readonly float MaxSwipeVal = 1.5f;
+	public static float SwipeSensitivity = 1f;
 	#endregion
 
 	#region Progress
@@ -23,14 +23,14 @@ public static class PlayerData
 	/// <summary>
 	/// A fresh save plays the tutorial; the level clears the flag after its first start.
 	/// </summary>
-	public static bool TutorialFlag { get; set; } = true;
+	public static bool TutorialFlag = true;
 	public static float DistanceRecord { get; set; }
-	public static int CurrentLevel { get; set; } = 1;
+	public static int CurrentLevel = 1;
 	/// <summary>
 	/// Distance run over all runs, which the level bar counts against getLevelCap.
 	/// </summary>
 	public static float CurrentDistance { get; set; }
-	public static int LevelCap { get; } = 50;
+	public static readonly int LevelCap = 50;
 	public static int DailyCompleteCount { get; set; }
 
 	public static int ShieldCount { get; set; }
@@ -65,18 +65,18 @@ public static class PlayerData
 
 	#region Power-up levels
 	// Each constructor sets level 1 and writes its StatePlayer stat's BaseValue.
-	public static EnergyIntervalLevel EnergyIntLevel { get; } = new EnergyIntervalLevel();
-	public static EnergyAmountLevel EnergyAmtLevel { get; } = new EnergyAmountLevel();
-	public static ShieldIntervalLevel ShieldIntLevel { get; } = new ShieldIntervalLevel();
-	public static ShieldAmountLevel ShieldAmtLevel { get; } = new ShieldAmountLevel();
-	public static MunchIntervalLevel MunchIntLevel { get; } = new MunchIntervalLevel();
-	public static WarpDistanceLevel WarpDisLevel { get; } = new WarpDistanceLevel();
-	public static JetpackIntervalLevel JetIntLevel { get; } = new JetpackIntervalLevel();
-	public static SplicerIntervalLevel SplicerIntLevel { get; } = new SplicerIntervalLevel();
+	public static readonly EnergyIntervalLevel EnergyIntLevel = new EnergyIntervalLevel();
+	public static readonly EnergyAmountLevel EnergyAmtLevel = new EnergyAmountLevel();
+	public static readonly ShieldIntervalLevel ShieldIntLevel = new ShieldIntervalLevel();
+	public static readonly ShieldAmountLevel ShieldAmtLevel = new ShieldAmountLevel();
+	public static readonly MunchIntervalLevel MunchIntLevel = new MunchIntervalLevel();
+	public static readonly WarpDistanceLevel WarpDisLevel = new WarpDistanceLevel();
+	public static readonly JetpackIntervalLevel JetIntLevel = new JetpackIntervalLevel();
+	public static readonly SplicerIntervalLevel SplicerIntLevel = new SplicerIntervalLevel();
 	#endregion
 
 	#region Catalogues
-	public static List<CharaData> CharacterDatas { get; } = new List<CharaData>
+	public static readonly List<CharaData> CharacterDatas = new List<CharaData>
 	{
 		new CharaData(0, "Blip", ItemStatus.Unlocked, new List<Skill> { new Skill(SkillType.BiogelPickup, 1) }),
 		new CharaData(1, "Gurk", ItemStatus.Locked, new List<Skill> { new Skill(SkillType.BiogelBooster, 20) }),
@@ -84,14 +84,14 @@ public static class PlayerData
 		new CharaData(3, "Moko", ItemStatus.Unbought, new List<Skill> { new Skill(SkillType.RacerSpeed, 1), new Skill(SkillType.JetpackInterval, 2) }),
 	};
 
-	public static List<MuncherData> MuncherDatas { get; } = new List<MuncherData>
+	public static readonly List<MuncherData> MuncherDatas = new List<MuncherData>
 	{
 		new MuncherData(0, "Chomper", ItemStatus.Unlocked),
 		new MuncherData(1, "Gobbler", ItemStatus.Locked),
 	};
 
 	// Levels 2 and 3 open through the green hole portals, 4 with a product, 5 with a daily item.
-	public static List<LevelData> LevelDatas { get; } = new List<LevelData>
+	public static readonly List<LevelData> LevelDatas = new List<LevelData>
 	{
 		new LevelData(0, "Level 1", ItemStatus.Unlocked),
 		new LevelData(1, "Level 2", ItemStatus.Locked),
@@ -100,14 +100,14 @@ public static class PlayerData
 		new LevelData(4, "Level 5", ItemStatus.Unbought),
 	};
 
-	public static List<IAPProduct> IAPProductDatas { get; } = new List<IAPProduct>
+	public static readonly List<IAPProduct> IAPProductDatas = new List<IAPProduct>
 	{
 		new IAPProduct("character_vexa", new List<IAPItem> { new IAPItem(IAPItemType.Character, 2) }),
 		new IAPProduct("level_4", new List<IAPItem> { new IAPItem(IAPItemType.Level, 3) }),
 	};
 
 	// Windows are day/month pairs of the current year, both ends included.
-	public static List<DailyItem> DailyItems { get; } = new List<DailyItem>
+	public static readonly List<DailyItem> DailyItems = new List<DailyItem>
 	{
 		new DailyItem(0, 24, 10, 7, 11, new List<IAPItem> { new IAPItem(IAPItemType.Character, 3) }),
 		new DailyItem(1, 1, 12, 31, 12, new List<IAPItem> { new IAPItem(IAPItemType.Level, 4) }),
@@ -119,7 +119,7 @@ public static class PlayerData
 	// supercharge, 10/51 warp, 11,12,45,54,55 jump, 13,14,46,56,57 dash, 15,16,47,58,59 air dash,
 	// 17-19 biogel, 22 total biogel, 27 death, 34-36 and 43-44 maps, 37-38 green hole record, 39 green
 	// holes, 40/52 jetpack, 41/53 splicer, 60-64 roll, 65-66 unlocks. Tiers of one kind ascend.
-	public static List<Achievement> Achievements { get; } = new List<Achievement>
+	public static readonly List<Achievement> Achievements = new List<Achievement>
 	{
 		new Achievement(0, AchievementType.Distance, "First Steps", AchievementStatus.Locked) { Requirement = new DistanceRecordReq(500), Reward = new CoinReward(100), Description = "Run 500 m in one run" },
 		new Achievement(1, AchievementType.Distance, "Long Haul", AchievementStatus.Locked) { Requirement = new DistanceRecordReq(1500), Reward = new MuncherReward(1), Description = "Run 1500 m in one run" },
@@ -192,11 +192,11 @@ public static class PlayerData
 	#endregion
 
 	#region Daily challenge
-	public static System.Random RandomVal { get; } = new System.Random();
+	public static readonly System.Random RandomVal = new System.Random();
 	// Today's challenge; XMLManager.readData keeps a saved one of the same day or rolls a new one.
-	public static DailyChallenge DailyChallenge { get; set; } = generateDailyChallenge(0, -1);
-	public static int ChallengeDay { get; set; } = DateTime.Now.Day;
-	public static int ChallengeMonth { get; set; } = DateTime.Now.Month;
+	public static DailyChallenge DailyChallenge = generateDailyChallenge(0, -1);
+	public static int ChallengeDay = DateTime.Now.Day;
+	public static int ChallengeMonth = DateTime.Now.Month;
 
 	/// <summary>
 	/// Builds challenge 0..34. Where the type needs a level, character or muncher id, that id is the

@@ -7,8 +7,4 @@ public class ShadowItemData
 	public int ID { get; set; }
 	public int Status { get; set; }
 	public bool Flag { get; set; }
-
-	public ShadowItemData()
-	{
-	}
 }

@@ -5,8 +5,4 @@ public class ShadowProductData
 {
 	public string ID { get; set; }
 	public bool Flag { get; set; }
-
-	public ShadowProductData()
-	{
-	}
 }

@@ -37,17 +37,17 @@ public static class StatePlayer
 	/// <summary>
 	/// Run speed in units per second; RacerSpeed skills add to it.
 	/// </summary>
-	public static float CharacterSpeed { get; private set; } = _characterspeed;
+	public static float CharacterSpeed = _characterspeed;
 	/// <summary>
 	/// Speed while supercharged; ZombieSpeed skills add to it.
 	/// </summary>
-	public static float EnergySpeed { get; private set; } = _energyspeed;
-	public static float WarpSpeed { get; } = 20f;
-	public static float MaxEnergy { get; } = 100f;
+	public static float EnergySpeed = _energyspeed;
+	public static readonly float WarpSpeed = 20f;
+	public static readonly float MaxEnergy = 100f;
 	/// <summary>
 	/// Scale of the muncher's pull range.
 	/// </summary>
-	public static float MunchRange { get; } = 6f;
+	public static readonly float MunchRange = 6f;
 	#endregion
 
 	#region Run
@@ -65,7 +65,7 @@ public static class StatePlayer
 	/// <summary>
 	/// False between a death and the revive, so each death is handled once.
 	/// </summary>
-	public static bool Enable { get; set; } = true;
+	public static bool Enable = true;
 	public static bool IsEnergyBoosted { get; set; }
 	public static bool IsInvulnerable { get; set; }
 	public static bool IsMunching { get; set; }
@@ -95,7 +95,7 @@ public static class StatePlayer
 		get { return Application.platform == RuntimePlatform.Android || Application.platform == RuntimePlatform.IPhonePlayer; }
 	}
 
-	public static FBManager FBMan { get; } = new FBManager();
+	public static readonly FBManager FBMan = new FBManager();
 
 	public static Transform getCharacterObject(int id)
 	{

@@ -8,8 +8,7 @@ namespace UnityEngine
 	{
 		Skybox = 1,
 		SolidColor = 2,
-		Depth = 3,
-		Nothing = 4
+		Depth = 3
 	}
 
 	public class Camera : Behaviour

@@ -372,8 +372,6 @@ namespace UnityEngine
 		public static void SetAxis(string axis, float value) { Input._axes[axis] = value; }
 
 		/// <summary>The touches Input reports until changed.</summary>
-		public static void SetTouches(params Touch[] touches) { Input._touches = touches ?? new Touch[0]; }
-
 		/// <summary>OnMouseDown, OnMouseUp and OnMouseUpAsButton to the active scene object of that name; false if none.</summary>
 		public static bool Click(string name)
 		{

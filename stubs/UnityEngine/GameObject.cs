@@ -44,8 +44,6 @@ namespace UnityEngine
 
 		public T AddComponent<T>() where T : Component { return (T)addComponent(typeof(T), true); }
 
-		public Component AddComponent(Type type) { return addComponent(type, true); }
-
 		/// <summary>Adds a component (its required ones first); with awaken, Awake and OnEnable run at once when
 		/// the object is an active scene object and no builder is running.</summary>
 		internal Component addComponent(Type type, bool awaken)
@@ -79,12 +77,6 @@ namespace UnityEngine
 			return found.ToArray();
 		}
 
-		public Animation animation { get { return GetComponent<Animation>(); } }
-		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
-		public Camera camera { get { return GetComponent<Camera>(); } }
-		public Collider2D collider2D { get { return GetComponent<Collider2D>(); } }
-		public ParticleSystem particleSystem { get { return GetComponent<ParticleSystem>(); } }
-		public Renderer renderer { get { return GetComponent<Renderer>(); } }
 		public Rigidbody2D rigidbody2D { get { return GetComponent<Rigidbody2D>(); } }
 	}
 }

@@ -118,7 +118,7 @@ namespace UnityEngine
 
 		private static bool serialized(FieldInfo f)
 		{
-			return !f.IsInitOnly && !f.IsDefined(typeof(NonSerializedAttribute), false) && (f.IsPublic || f.IsDefined(typeof(SerializeField), true));
+			return !f.IsInitOnly && !f.IsDefined(typeof(NonSerializedAttribute), false) && f.IsPublic;
 		}
 
 		private static readonly object Skip = new object();

@@ -310,7 +310,6 @@ namespace UnityEngine
 			_normal = normal;
 		}
 
-		public Collider2D collider { get { return _collider; } }
 		public Vector2 point { get { return _point; } }
 		public Vector2 normal { get { return _normal; } }
 
@@ -340,7 +339,6 @@ namespace UnityEngine
 			_rigidbody = rigidbody;
 		}
 
-		public Collider2D collider { get { return _collider; } }
 		/// <summary>The object of the other's body, else of its collider, as Unity gives.</summary>
 		public GameObject gameObject { get { return _rigidbody != null ? _rigidbody.gameObject : _collider.gameObject; } }
 		public Transform transform { get { return gameObject.transform; } }

@@ -1,6 +1,4 @@
 // Stand-in for Unity's engine (plain, not Unity rebuilt): renderers and materials holding their values, no pixels.
-using System.Collections.Generic;
-
 namespace UnityEngine
 {
 	public class Renderer : Component
@@ -39,7 +37,6 @@ namespace UnityEngine
 	public class Material : Object
 	{
 		public Color color = Color.white;
-		private readonly Dictionary<string, float> _floats = new Dictionary<string, float>();
 		internal readonly Renderer _owner;
 
 		public Material() { }
@@ -48,16 +45,10 @@ namespace UnityEngine
 		{
 			name = source.name + " (Instance)";
 			color = source.color;
-			_floats = new Dictionary<string, float>(source._floats);
 			_owner = owner;
 		}
 
-		public void SetFloat(string name, float value) { _floats[name] = value; }
-
-		public float GetFloat(string name)
-		{
-			float value;
-			return _floats.TryGetValue(name, out value) ? value : 0f;
-		}
+		/// <summary>Shader properties draw nothing here.</summary>
+		public void SetFloat(string name, float value) { }
 	}
 }
