@@ -1,6 +1,4 @@
 // Stand-in for Unity's engine (plain, not Unity rebuilt): plain asset types (text, sprites, textures), no pixels.
-using System.Text;
-
 namespace UnityEngine
 {
 	public class TextAsset : Object
@@ -10,7 +8,6 @@ namespace UnityEngine
 		public TextAsset(byte[] bytes) { _bytes = bytes; }
 
 		public byte[] bytes { get { return _bytes; } }
-		public string text { get { return Encoding.UTF8.GetString(_bytes); } }
 	}
 
 	public class Sprite : Object

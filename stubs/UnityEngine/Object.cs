@@ -13,8 +13,6 @@ namespace UnityEngine
 		internal bool _destroyed;
 		private string _name = string.Empty;
 
-		internal static void resetIds() { _nextid = 0; }
-
 		public virtual string name { get { return _name; } set { _name = value; } }
 
 		public int GetInstanceID() { return _id; }

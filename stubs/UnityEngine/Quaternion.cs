@@ -20,8 +20,6 @@ namespace UnityEngine
 			return axis(0f, 1f, 0f, y) * axis(1f, 0f, 0f, x) * axis(0f, 0f, 1f, z);
 		}
 
-		public static Quaternion Euler(Vector3 euler) { return Euler(euler.x, euler.y, euler.z); }
-
 		private static Quaternion axis(float ax, float ay, float az, float degrees)
 		{
 			double half = degrees * Math.PI / 360.0;
