@@ -547,7 +547,7 @@ public class AnimationSprite : MonoBehaviour
 	
 	/// <summary>
 	/// Sets each object's sprite from the selected key frame by folder and file ID. A renderer
-	/// hidden for zero alpha is not turned back on here.
+	/// is hidden at zero alpha and shown again at a key with alpha.
 	/// </summary>
 	void applySprites()
 	{
@@ -559,6 +559,10 @@ public class AnimationSprite : MonoBehaviour
 				if(obj.Alpha <= 0)
 				{
 					_objects[i].GetChild(0).renderer.enabled = false;
+				}
+				else
+				{
+					_objects[i].GetChild(0).renderer.enabled = true;
 				}
 			}
 		}

@@ -21,8 +21,8 @@ public class CliffBehaviour : MonoBehaviour {
 			if(coll.transform.tag == Constant.Tag_Player && !_triggered)
 			{
                 _triggered = true;
-                StartCoroutine("resettrigger");
 			    coll.transform.GetComponent<CharacterManager>().applyDeathFall();
+                StartCoroutine("resettrigger");
 			}
         }
 

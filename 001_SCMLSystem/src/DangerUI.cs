@@ -58,15 +58,16 @@ public class DangerUI : MonoBehaviour {
 		point = hit.point;
 		point.z = this.transform.position.z;
 		
-		// Snaps to the nearer side: horizontal edges keep the frame's y, vertical edges keep its
-		// x.
-		if(Mathf.Abs(point.x) >= Mathf.Abs(point.y)){
+		// Snaps to the nearer side, measured from the frame centre: horizontal edges keep the
+		// frame's y, vertical edges keep its x.
+		if(Mathf.Abs(point.x - GameManager.UICamera.UIFrame.transform.position.x) >= Mathf.Abs(point.y - GameManager.UICamera.UIFrame.transform.position.y)){
 			if(point.x > GameManager.UICamera.UIFrame.transform.position.x){
 				this._pointer.eulerAngles = new Vector3(0, 0, 180);
 				// Pulls the marker one unit inside the edge so it stays fully visible.
 				point.x -= 1;
 			}
 			else if(point.x < GameManager.UICamera.UIFrame.transform.position.x){
+				this._pointer.eulerAngles = new Vector3(0, 0, 0);
 				point.x += 1;
 			}
 			point.y = GameManager.UICamera.UIFrame.transform.position.y;

@@ -21,9 +21,9 @@ public class GUIFrame : MonoBehaviour {
 		catch{
 			Debug.Log("Parent doesn't have camera");
 		}
+		this._rectangle = new Rect(0,0,0,0);
 		// If the parent has no camera, GUICamera stays null and this call fails.
 		this.initSize(this.GUICamera.orthographicSize, this.GUICamera.aspect);
-		this._rectangle = new Rect(0,0,0,0);
 	}
 	#endregion
 	

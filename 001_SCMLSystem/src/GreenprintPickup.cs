@@ -17,9 +17,8 @@ public class GreenprintPickup : MonoBehaviour {
 	}
 	
 	private void Update () {
-		// Without parentheses this reads (count ≥ 4 and not flying) or boosted, so an energy boost
-		// removes even a part in flight.
-		if(StatePlayer.MachineCount >= 4 && !_isplaying || StatePlayer.IsEnergyBoosted) {
+		// A full dock or an energy boost removes the parts still lying about, never one in flight.
+		if((StatePlayer.MachineCount >= 4 || StatePlayer.IsEnergyBoosted) && !_isplaying) {
 			Destroy(gameObject);
 		}
 	}

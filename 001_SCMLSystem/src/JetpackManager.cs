@@ -53,6 +53,8 @@ public class JetpackManager : MonoBehaviour {
 				// because it no longer inherits any.
 				Jetpack.transform.parent = null;
 				Jetpack.transform.localScale = Vector3.one;
+				// A despawn still pending from the last jetpack would hide this one.
+				CancelInvoke("deactivateJetpack");
 				Jetpack.Animator.Play("jetpack@spawn");
 				Jetpack.gameObject.SetActive(true);
 			} else {

@@ -92,7 +92,7 @@ public class MapBlockManager : MonoBehaviour {
 				Transform tempItem = (Transform)Instantiate(EggTemplate, t.position, t.rotation);
 				tempItem.parent = transform;
 			}
-            else if (rand <= _greenprintprob)
+            else if (rand > _eggprob && rand <= _greenprintprob)
             {
 				Transform tempItem = (Transform)Instantiate(GreenprintTemplate, t.position, t.rotation);
 				tempItem.parent = transform;
@@ -102,12 +102,12 @@ public class MapBlockManager : MonoBehaviour {
 				Transform tempItem = (Transform)Instantiate(ShieldTemplate, t.position, t.rotation);
 				tempItem.parent = transform;
             }
-			else if (rand <= _jetprob && !StatePlayer.JetpackFlag)
+			else if (rand > _shieldprob && rand <= _jetprob && !StatePlayer.JetpackFlag)
             {
 				Transform tempItem = (Transform)Instantiate(JetpackTemplate, t.position, t.rotation);
 				tempItem.parent = transform;
             }
-			else if (rand <= _splicerprob && !StatePlayer.SplicerFlag)
+			else if (rand > _jetprob && rand <= _splicerprob && !StatePlayer.SplicerFlag)
 			{
 				Transform tempItem = (Transform)Instantiate(SplicerTemplate, t.position, t.rotation);
 				tempItem.parent = transform;

@@ -460,10 +460,15 @@ public class MapSpawnManager : MonoBehaviour
 					yield return new WaitForEndOfFrame();
 				}
 				Destroy(temp_block.gameObject);
-				// The queue entry is dropped only after its block is gone. An ID that matches no
-				// block is never removed, so it blocks every later entry.
+				// The queue entry is dropped only after its block is gone.
 				_destroyqueue.RemoveAt(0);
 			}
+		}
+		else
+		{
+			// An ID whose block is gone (a warp removed it) is dropped, so it does not hold back
+			// every later entry.
+			_destroyqueue.RemoveAt(0);
 		}
 
 		_destroyflag=false;

@@ -349,9 +349,8 @@ public class MenuGameOver : MonoBehaviour
 	
 		bool levelup = false;
 	
-		// Strictly greater here, while the count uses >=, so a distance landing exactly on a
-		// threshold does not level up on this path.
-		while (PlayerData.CurrentDistance > _nextdistance && PlayerData.CurrentLevel < PlayerData.LevelCap)
+		// >= as in the count, so a distance landing exactly on a threshold levels up on both paths.
+		while (PlayerData.CurrentDistance >= _nextdistance && PlayerData.CurrentLevel < PlayerData.LevelCap)
 		{
 			levelup = true;
 			

@@ -51,7 +51,8 @@ public class MissileBehaviourD : MissileBehaviour {
 			}
 			Destination.gameObject.SetActive(false);
 			// UIDanger exists only after launch calls spawnDangerUI.
-			GetComponent<DangerObject>().UIDanger.hide();
+			if(GetComponent<DangerObject>().UIDanger != null)
+				GetComponent<DangerObject>().UIDanger.hide();
 			
 		}else if(other.gameObject.GetInstanceID() == Destination.gameObject.GetInstanceID() || ismissile){
 			if(ismissile) other.GetComponent<DestructableObject>().Destruct();
@@ -74,7 +75,7 @@ public class MissileBehaviourD : MissileBehaviour {
 			if(player.position.x > transform.position.x){
 				player.GetComponent<CharacterManager>().applyDamage("kill_trip", new Vector2(470, 330));
 			}else{
-				player.GetComponent<CharacterManager>().applyDamage("kill_crash", new Vector2(-47, 340));
+				player.GetComponent<CharacterManager>().applyDamage("kill_crash", new Vector2(-470, 340));
 			}
 		}
 		// The collider is disabled even when boost skipped the damage, so only one impact happens.

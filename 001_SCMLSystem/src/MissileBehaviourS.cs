@@ -56,7 +56,6 @@ public class MissileBehaviourS : MissileBehaviour {
 			}
 
 			Destination.gameObject.SetActive(false);
-			// _danger is set only in showDanger, so this needs launch to have run first.
 			destroyDanger();
 			
 		}else if(other.gameObject.GetInstanceID() == Destination.gameObject.GetInstanceID() || ismissile){
@@ -80,7 +79,7 @@ public class MissileBehaviourS : MissileBehaviour {
 			if(player.position.x > transform.position.x){
 				player.GetComponent<CharacterManager>().applyDamage("kill_trip", new Vector2(470, 330));
 			}else{
-				player.GetComponent<CharacterManager>().applyDamage("kill_crash", new Vector2(-47, 340));
+				player.GetComponent<CharacterManager>().applyDamage("kill_crash", new Vector2(-470, 340));
 			}
 		}
 		// A single impact only; later contacts get nothing from this collider.
@@ -101,6 +100,8 @@ public class MissileBehaviourS : MissileBehaviour {
 		_danger.parent = DangerPosition.transform;
 	}
 	public void destroyDanger(){
-		_danger.gameObject.SetActive(false);
+		// _danger is set only in showDanger: a pre-enabled missile touched before launch has none.
+		if(_danger != null)
+			_danger.gameObject.SetActive(false);
 	}
 }

@@ -3,12 +3,14 @@ using UnityEngine;
 public class PlayerFeet : MonoBehaviour
 {
     public bool IsGrounded = false;
+    private int _grounds;
     
     private void OnTriggerEnter2D(Collider2D coll)
     {
         // Only objects tagged Ground change the flag.
         if (coll.gameObject.tag == "Ground")
         {
+            _grounds++;
             IsGrounded = true;
         }
     }
@@ -17,8 +19,9 @@ public class PlayerFeet : MonoBehaviour
     {
         if (coll.gameObject.tag == "Ground")
         {
-            // Leaving one ground collider clears the flag even while another is still touched.
-            IsGrounded = false;
+            // The flag clears only once no ground collider is touched.
+            _grounds--;
+            IsGrounded = _grounds > 0;
         }
     }
 }

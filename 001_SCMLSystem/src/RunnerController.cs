@@ -712,11 +712,11 @@ public class RunnerController : MonoBehaviour
         rigidbody2D.velocity = Vector2.zero;
         if (State == CharaState.Dash)
         {
-            rigidbody2D.AddForce(new Vector2(_speed * 50f, MaxJumpPower + 30f));
+            rigidbody2D.AddForce(new Vector2(_speed * 50f, power + 30f));
         }
         else
         {
-            rigidbody2D.AddForce(new Vector2(_speed * 50f, MaxJumpPower));
+            rigidbody2D.AddForce(new Vector2(_speed * 50f, power));
         }
         State = CharaState.StartJump;
         // After 0.3 s the state moves on to Jump. jumpState changes it only if it is still

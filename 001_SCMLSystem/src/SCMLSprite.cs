@@ -132,8 +132,8 @@ public class SCMLSprite : MonoBehaviour
                 applySprites();
             }
 
-            // _speed is milliseconds per second by default (1000), so Speed 1 plays the file's
-            // timing in real time and 0.5 plays at half speed.
+            // _speed is in the file's milliseconds per second, so Speed 1000 plays the file's
+            // timing in real time and 500 plays at half speed.
             _currentinterval += Time.deltaTime * _speed;
 
             // When prepareFrame pointed next at the same frame (single-frame animation) no tween
@@ -379,10 +379,11 @@ public class SCMLSprite : MonoBehaviour
         for(int i = 0; i < frame.FrameObjects.Count; i++){
             FrameObject obj = frame.FrameObjects[i];
             Objects[i].GetChild(0).GetComponent<SpriteRenderer>().sprite = getSprite(obj.FolderID, obj.FileID);
-            // Renderers are only turned off here, never back on; IsRendered is the way to show
-            // them again.
+            // Hidden at zero alpha and shown again at a key with alpha.
             if(obj.Alpha <= 0f){
                 Objects[i].GetChild(0).renderer.enabled = false;
+            }else{
+                Objects[i].GetChild(0).renderer.enabled = true;
             }
         }
     }

@@ -102,6 +102,11 @@ namespace UnityEngine
 			EngineHost._invokes.Add(new Invocation { _owner = this, _name = methodName, _at = Time._time + time });
 		}
 
+		public void CancelInvoke(string methodName)
+		{
+			EngineHost._invokes.RemoveAll(i => i._owner == (object)this && i._name == methodName);
+		}
+
 		public bool IsInvoking(string methodName)
 		{
 			foreach (Invocation i in EngineHost._invokes)

@@ -264,12 +264,13 @@ public class RuleTests
 	#endregion
 
 	#region GAME OVER COUNT :
-	// J23: the game-over count adds the run to the level bar (a level and a DNA per cap crossed, none past LevelCap), coins plus the
+	// J23: the game-over count adds the run to the level bar (a level and a DNA per cap reached, none past LevelCap), coins plus the
 	// BiogelBooster bonus, the run's own record and the LevelUp challenge (once, also after restart or main menu); a click on
 	// the TouchPanel skips to the same end
 	[Theory]
 	[InlineData(false, 0, 1, 400, 1200, 100, 50, 3, 150)]
 	[InlineData(true, 0, 1, 400, 1200, 100, 50, 3, 150)]
+	[InlineData(true, 0, 1, 400, 1100, 100, 50, 3, 150)]	// the skip lands exactly on the level-3 cap
 	[InlineData(false, 1, 2, 600, 300, 0, 300, 2, 360)]
 	[InlineData(true, 1, 2, 600, 300, 0, 300, 2, 360)]
 	[InlineData(false, 0, 50, 612600, 30000, 0, 0, 50, 0)]

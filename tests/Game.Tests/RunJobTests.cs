@@ -232,6 +232,33 @@ public class RunJobTests : System.IDisposable
 		Assert.True(Harness.WaitFor(() => start == null, 10f), "the passed block was never dropped");
 		Assert.Equal(1, map.MapBlocks[0].ID);
 	}
+
+	// J11: an item roll that the runner's state blocks (an egg while munching) spawns nothing, not the next item
+	[Fact]
+	public void BlockedItemRollSpawnsNothing()
+	{
+		StatValue[] items = { StatePlayer.EggProb, StatePlayer.GreenprintProb, StatePlayer.ShieldProb, StatePlayer.JetpackProb, StatePlayer.SplicerProb };
+		float[] weights = { 9f, 0f, 0f, 0f, 0f };
+		float[] before = new float[items.Length];
+		for (int i = 0; i < items.Length; i++) {
+			before[i] = items[i].BaseValue;
+			items[i].BaseValue = weights[i];
+		}
+		try {
+			Harness.StartRun(Easy1);
+			StatePlayer.IsInvulnerable = true;
+			StatePlayer.IsMunching = true;
+			MapBlockManager third = GameManager.MapManager.MapBlocks[3];
+			Assert.True(Harness.WaitFor(() => third.SpawnFlag, 6f));
+			Harness.Type("wait 1");
+			foreach (GameObject go in EngineHost.SceneObjects)
+				Assert.Null(go.GetComponent<GreenprintPickup>());
+		}
+		finally {
+			for (int i = 0; i < items.Length; i++)
+				items[i].BaseValue = before[i];
+		}
+	}
 	#endregion
 
 	#region 7 biogel
@@ -463,6 +490,21 @@ public class RunJobTests : System.IDisposable
 		Assert.True(Harness.WaitFor(() => runner.State == CharaState.Die, 10f), "no hit");
 		Assert.InRange(GameManager.Player.position.x, x - 1.5f, x);
 		Assert.StartsWith("kill_", runner.AnimationSprite.AnimName);
+	}
+
+	// J19: a missile shown before its launch does the runner no harm when touched
+	[Fact]
+	public void UnlaunchedMissileIsHarmless()
+	{
+		RunnerController runner = Harness.StartRun(Hard1);
+		Transform rig = GameManager.MapManager.MapBlocks[1].transform.FindChild("MissileRig");
+		rig.FindChild("MissileTrigger").gameObject.SetActive(false);
+		Transform missile = rig.FindChild("Missile");
+		missile.gameObject.SetActive(true);
+		missile.position = new Vector3(GameManager.Player.position.x + 3f, missile.position.y, missile.position.z);
+		Harness.Type("wait 0.6");
+		Assert.True(GameManager.Player.position.x > missile.position.x);
+		Assert.NotEqual(CharaState.Die, runner.State);
 	}
 
 	// J19: the runner's own move decides the drone: a roll timed under its sweeping laser passes it until it leaves

@@ -91,6 +91,32 @@ public class ScreenJobTests
 		noException();
 	}
 
+	// J21: a fixed-position warning (the giant feet's) takes the frame edge beyond its hazard, measured from the frame's
+	// centre, and turns its pointer to that side: above, right, then left.
+	[Fact]
+	public void FixedWarningTakesTheEdgeOfItsHazard()
+	{
+		Harness.StartRun();
+		Harness.Type("wait 1");
+		DangerObject hazard = new GameObject("Hazard").AddComponent<DangerObject>();
+		hazard.DangerTemplate = EngineHost.Prefab<DangerUI>("DangerUI");
+		hazard.spawnDangerUI();
+		DangerUI warning = hazard.UIDanger;
+		warning.FixedPosition = true;
+		warning.show();
+		Transform pointer = warning.transform.FindChild("pointer");
+		Vector3[] sides = { Vector3.up, Vector3.right, Vector3.left };
+		float[] angles = { 270f, 180f, 0f };
+		for (int i = 0; i < sides.Length; i++) {
+			hazard.transform.position = Frame.transform.position + sides[i] * 20f;
+			Harness.Type("wait 0.02");
+			Vector3 offset = warning.transform.position - Frame.transform.position;
+			Assert.True(Vector3.Dot(offset, sides[i]) > 3f, "the warning is not at the hazard's edge: " + offset);
+			Assert.Equal(angles[i], pointer.eulerAngles.z, 1);
+		}
+		noException();
+	}
+
 	// J22: with a revive left the runner comes back at the next spawn point and runs on.
 	[Fact]
 	public void AutoReviveContinuesTheRun()
@@ -293,6 +319,42 @@ public class ScreenJobTests
 		Assert.Equal("roll", sprite.AnimName);
 		Assert.False(sprite.IsLooping);
 		Assert.True(Harness.WaitFor(() => sprite.AnimName == "run", 1f), "the roll never ended");
+		noException();
+	}
+
+	// J29: an AnimationSprite object hidden at a key with zero alpha shows again at a later key with alpha
+	[Fact]
+	public void ScmlObjectShowsAgainAfterZeroAlpha()
+	{
+		const string scml = @"<?xml version=""1.0"" encoding=""UTF-8""?>
+<spriter_data scml_version=""1.0"">
+	<folder id=""0"" name=""fx""><file id=""0"" name=""glow.png"" width=""10"" height=""10""/></folder>
+	<entity id=""0"" name=""fx"">
+		<animation id=""0"" name=""fade"" length=""600"">
+			<mainline>
+				<key id=""0"" time=""0""><object_ref id=""0"" timeline=""0"" key=""0"" z_index=""0""/></key>
+				<key id=""1"" time=""300""><object_ref id=""0"" timeline=""0"" key=""1"" z_index=""0""/></key>
+			</mainline>
+			<timeline id=""0"" name=""glow"">
+				<key id=""0"" time=""0""><object folder=""0"" file=""0"" a=""0""/></key>
+				<key id=""1"" time=""300""><object folder=""0"" file=""0""/></key>
+			</timeline>
+		</animation>
+	</entity>
+</spriter_data>";
+		Harness.Boot("Level 1");
+		GameObject go = new GameObject("Fx");
+		go.SetActive(false);
+		AnimationSprite sprite = go.AddComponent<AnimationSprite>();
+		sprite.SCMLSource = new TextAsset(System.Text.Encoding.UTF8.GetBytes(scml));
+		sprite.UnitPixel = 100f;
+		sprite.Speed = 1000f;
+		sprite.AnimName = "fade";
+		go.SetActive(true);
+		Renderer glow = go.transform.FindChild("glow").GetChild(0).renderer;
+		Assert.False(glow.enabled);
+		Harness.Type("wait 0.4");
+		Assert.True(glow.enabled);
 		noException();
 	}
 
