@@ -32,6 +32,7 @@ public class CameraFixedAspect : MonoBehaviour
 			normalizedwidth = devicewidth / Screen.width;
 			normalizedoffset = (1f - normalizedwidth) / 2f;
 			normalizedx = normalizedoffset;
+			normalizedheight = 1f;
 			float offsetwidth = (Screen.width - devicewidth) / 2f;
 			// Each bar is half a screen wide and placed so its inner edge meets the viewport edge.
 			_frame1 = new Rect (- Screen.width * 0.5f + offsetwidth, normalizedy * targetheight, Screen.width * 0.5f, targetheight);

@@ -31,6 +31,7 @@ public class cameraaspectratio_901 : MonoBehaviour
             projectWidth = projectAspect / screenWidth;
             margin = (1f - projectWidth) / 2f;
             left = margin;
+            projectHeight = 1f;
         }
         else
         {

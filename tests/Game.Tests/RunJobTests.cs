@@ -188,11 +188,11 @@ public class RunJobTests : System.IDisposable
 		Assert.Equal(12f, cam.BGFrame.transform.localScale.y, 3);
 	}
 
-	// J10: the aspect cameras letterbox a 4:3 screen and pillarbox a 20:9 one to 16:9 (a rect past the screen is
-	// seen only on it), and the frames on the game and UI cameras fit the 16:9 view
+	// J10: the aspect cameras letterbox a 4:3 screen and pillarbox a 20:9 one (at full height) to 16:9, and the
+	// frames on the game and UI cameras fit the 16:9 view
 	[Theory]
 	[InlineData(1280, 960, 0f, 0.125f, 1f, 0.75f)]
-	[InlineData(2400, 1080, 0.1f, 0f, 0.8f, 1.25f)]
+	[InlineData(2400, 1080, 0.1f, 0f, 0.8f, 1f)]
 	public void AspectCamerasLetterbox(int width, int height, float x, float y, float w, float h)
 	{
 		Screen.width = width;
