@@ -97,7 +97,7 @@ public class MapBlockManager : MonoBehaviour {
 				Transform tempItem = (Transform)Instantiate(GreenprintTemplate, t.position, t.rotation);
 				tempItem.parent = transform;
 			}
-			else if (rand <= _shieldprob && StatePlayer.CurrentShield <= 0)
+			else if (rand > _greenprintprob && rand <= _shieldprob && StatePlayer.CurrentShield <= 0)
             {
 				Transform tempItem = (Transform)Instantiate(ShieldTemplate, t.position, t.rotation);
 				tempItem.parent = transform;

@@ -251,8 +251,10 @@ public class RunJobTests : System.IDisposable
 			MapBlockManager third = GameManager.MapManager.MapBlocks[3];
 			Assert.True(Harness.WaitFor(() => third.SpawnFlag, 6f));
 			Harness.Type("wait 1");
-			foreach (GameObject go in EngineHost.SceneObjects)
+			foreach (GameObject go in EngineHost.SceneObjects) {
 				Assert.Null(go.GetComponent<GreenprintPickup>());
+				Assert.Null(go.GetComponent<ShieldPickup>());
+			}
 		}
 		finally {
 			for (int i = 0; i < items.Length; i++)
